@@ -1,0 +1,130 @@
+// The start of the game on the Unity stand-in: it registers the two scenes' builders, opens the
+// shop and runs the commands of the README, one a line.
+using System;
+using System.Collections.Generic;
+using System.Globalization;
+using System.Linq;
+using System.Reflection;
+using System.Text;
+using UnityEngine;
+
+public static class Host
+{
+	static readonly List<UIButton> held = new List<UIButton>();
+
+	/// <summary>A fresh start of the program: the scenes registered and the shop open.</summary>
+	public static void Start()
+	{
+		Engine.Reset();
+		held.Clear();
+		Engine.Scenes["Shop"] = ShopScene.Build;
+		Engine.Scenes["HunterSpace"] = FightScene.Build;
+		Engine.LoadScene("Shop");
+		Engine.Frame();
+	}
+
+	public static void Frames(int n)
+	{
+		for (int i = 0; i < n && !Engine.QuitRequested; i++)
+		{
+			foreach (UIButton b in held.ToList()) Input(b, POINTER_INFO.INPUT_EVENT.NO_CHANGE);
+			Engine.Frame();
+		}
+	}
+
+	static void Input(UIButton b, POINTER_INFO.INPUT_EVENT evt)
+	{
+		var ptr = new POINTER_INFO { evt = evt };
+		b.OnInput(ref ptr);
+	}
+
+	/// <summary>Runs one command and gives what it prints.</summary>
+	public static string Do(string line)
+	{
+		string[] a = line.Trim().Split(' ', StringSplitOptions.RemoveEmptyEntries);
+		if (a.Length == 0) return "";
+		GameObject go = a.Length < 2 ? null : a[0] == "show" ? Engine.FindAny(a[1]) : GameObject.Find(a[1]);
+		UIButton button = go == null ? null : go.GetComponent<UIButton>();
+		switch (a[0])
+		{
+		case "load": Application.LoadLevel(a[1]); Frames(2); return "";
+		case "frames": Frames(int.Parse(a[1])); return "";
+		case "prefs": return string.Join("\n", PlayerPrefs.All.Select(p => p.Key + " = " + p.Value));
+		case "quit": Application.Quit(); return "";
+		case "key": UnityEngine.Input.PressKey((KeyCode)Enum.Parse(typeof(KeyCode), a[1])); Frames(1); return "";
+		case "mouse": UnityEngine.Input.MouseDown(F(a[1]), F(a[2])); Frames(1); return "";
+		case "mouseup": UnityEngine.Input.MouseUp(); Frames(1); return "";
+		case "move": GameObject.FindObjectOfType<Joystick>().Position = new Vector2(F(a[1]), F(a[2])); Frames(1); return "";
+		}
+		if (go == null) return a[0] == "tap" || a[0] == "press" || a[0] == "release" || a[0] == "send" || a[0] == "show" ? "no such object: " + (a.Length > 1 ? a[1] : "") : "unknown command: " + a[0];
+		switch (a[0])
+		{
+		case "show": return Show(go);
+		case "send": go.SendMessage(a[2], a.Length > 3 ? a[3] : null); Frames(1); return "";
+		}
+		if (button == null) return "no button: " + a[1];
+		switch (a[0])
+		{
+		case "tap": Input(button, POINTER_INFO.INPUT_EVENT.PRESS); Input(button, POINTER_INFO.INPUT_EVENT.TAP); break;
+		case "press": Input(button, POINTER_INFO.INPUT_EVENT.PRESS); held.Add(button); break;
+		case "release": held.Remove(button); Input(button, POINTER_INFO.INPUT_EVENT.RELEASE); break;
+		}
+		Frames(1);
+		return "";
+	}
+
+	static float F(string s) { return float.Parse(s, CultureInfo.InvariantCulture); }
+
+	static string Show(GameObject go)
+	{
+		var sb = new StringBuilder(go.name + (go.activeInHierarchy ? " active" : " inactive"));
+		foreach (SpriteText t in go.GetComponentsInChildren<SpriteText>(true))
+			sb.Append("\n  " + t.name + ": " + t.Text);
+		return sb.ToString();
+	}
+
+	/// <summary>Gives a component's unset public object fields new child objects named after the field.</summary>
+	public static T Fill<T>(T c) where T : Component
+	{
+		foreach (FieldInfo f in c.GetType().GetFields(BindingFlags.Public | BindingFlags.Instance))
+		{
+			if (f.GetValue(c) != null) continue;
+			Type t = f.FieldType;
+			if (t == typeof(GameObject)) f.SetValue(c, Child(c.gameObject, f.Name));
+			else if (t == typeof(Transform)) f.SetValue(c, Child(c.gameObject, f.Name).transform);
+			else if (t == typeof(Material)) f.SetValue(c, new Material());
+			else if (typeof(Component).IsAssignableFrom(t)) f.SetValue(c, Add(Child(c.gameObject, f.Name), t));
+		}
+		return c;
+	}
+
+	/// <summary>A new active child with a renderer and a collider, as the scenes' sprites have.</summary>
+	public static GameObject Child(GameObject parent, string name)
+	{
+		var go = new GameObject(name);
+		if (parent != null) go.transform.parent = parent.transform;
+		go.AddComponent<Renderer>();
+		go.AddComponent<Collider>();
+		return go;
+	}
+
+	public static Component Add(GameObject go, Type t)
+	{
+		Component c = go.AddComponent(t);
+		if (c is SpriteText) go.AddComponent<TextHandler>();
+		return c;
+	}
+
+	public static T Add<T>(GameObject parent, string name) where T : Component { return (T)Add(Child(parent, name), typeof(T)); }
+
+	/// <summary>A button that sends its method to the script when tapped.</summary>
+	public static UIButton Button(GameObject parent, string name, MonoBehaviour script, string method)
+	{
+		UIButton b = Add<UIButton>(parent, name);
+		b.scriptWithMethodToInvoke = script;
+		b.methodToInvoke = method;
+		return b;
+	}
+
+	public static GameObject Inactive(GameObject go) { go.SetActive(false); return go; }
+}

@@ -1,0 +1,8 @@
+/// <summary>
+/// A booster the player has bought, and how many times.
+/// </summary>
+public class BoostData
+{
+	public int ID;
+	public int BuyCount;
+}

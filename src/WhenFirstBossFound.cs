@@ -1,0 +1,7 @@
+public class WhenFirstBossFound : TutorialWindow
+{
+	public void Show()
+	{
+		Show(TutorialName.WhenFirstBossFound);
+	}
+}

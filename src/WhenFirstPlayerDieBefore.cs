@@ -1,0 +1,7 @@
+public class WhenFirstPlayerDieBefore : TutorialWindow
+{
+	public void Show()
+	{
+		Show(TutorialName.WhenFirstPlayerDieBefore);
+	}
+}

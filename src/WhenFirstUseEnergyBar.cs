@@ -1,0 +1,7 @@
+public class WhenFirstUseEnergyBar : TutorialWindow
+{
+	public void Show()
+	{
+		Show(TutorialName.WhenFirstUseEnergyBar);
+	}
+}

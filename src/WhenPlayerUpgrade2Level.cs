@@ -1,0 +1,7 @@
+public class WhenPlayerUpgrade2Level : TutorialWindow
+{
+	public void Show()
+	{
+		Show(TutorialName.WhenPlayerUpgrade2Level);
+	}
+}

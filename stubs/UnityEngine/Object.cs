@@ -180,9 +180,16 @@ namespace UnityEngine
 		public Camera camera { get { return GetComponent<Camera>(); } }
 		public AudioSource audio { get { return GetComponent<AudioSource>(); } }
 
+		/// <summary>An active object by name, or by a path "A/B" from an active object A.</summary>
 		public static GameObject Find(string name)
 		{
-			return Engine.Live().FirstOrDefault(g => g.name == name && g.activeInHierarchy);
+			string[] path = name.Split(new[] { '/' }, 2);
+			foreach (GameObject g in Engine.Live().Where(g => g.name == path[0] && g.activeInHierarchy))
+			{
+				Transform t = path.Length == 1 ? g.transform : g.transform.Find(path[1]);
+				if (t != null && t.gameObject.activeInHierarchy) return t.gameObject;
+			}
+			return null;
 		}
 		public static GameObject FindWithTag(string tag) { return FindGameObjectWithTag(tag); }
 		public static GameObject FindGameObjectWithTag(string tag)

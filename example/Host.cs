@@ -27,8 +27,8 @@ public static class Host
 	{
 		for (int i = 0; i < n && !Engine.QuitRequested; i++)
 		{
-			foreach (UIButton b in held.ToList()) Input(b, POINTER_INFO.INPUT_EVENT.NO_CHANGE);
 			Engine.Frame();
+			foreach (UIButton b in held.ToList()) Input(b, POINTER_INFO.INPUT_EVENT.NO_CHANGE);
 		}
 	}
 

@@ -38,8 +38,8 @@ public abstract class GameTest
 	/// <summary>From the shop into a fight on map 1 at the given floor, with the weapon in hand.</summary>
 	protected static void Fight(int floor)
 	{
-		Do("tap Tab5", "tap Img1");
+		ShopData.Instance.OpenFirstFloor(1);
 		for (int f = 2; f <= floor; f++) ShopData.Instance.OpenNextGate(1, f - 1);
-		Do("tap Img1", "tap Floor" + floor, "tap BtnRecommendClose", "frames 2");
+		Do("tap Tab5", "tap Img1", "tap Floor" + floor, "tap BtnRecommendClose", "frames 2");
 	}
 }

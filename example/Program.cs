@@ -12,8 +12,15 @@ public static class Program
 		string line;
 		while (!Engine.QuitRequested && (line = Console.ReadLine()) != null)
 		{
-			string output = Host.Do(line);
-			if (output != "") Console.WriteLine(output);
+			try
+			{
+				string output = Host.Do(line);
+				if (output != "") Console.WriteLine(output);
+			}
+			catch (Exception e) when (e is FormatException || e is IndexOutOfRangeException || e is ArgumentException)
+			{
+				Console.WriteLine("cannot read: " + line);
+			}
 		}
 		PlayerPrefs.Save();
 	}

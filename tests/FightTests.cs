@@ -44,6 +44,22 @@ public class FightTests : GameTest
 	}
 
 	[Fact]
+	public void CrystalsAndBoostersShapeThePlayer()
+	{
+		foreach (int id in new[] { 6, 8 })
+		{
+			ShopData.Instance.AddCrystal(id);
+			ShopData.Instance.EquipCrystal(id);
+		}
+		PlayerPrefs.SetString("hasused4", "no");
+		Fight(2);
+		Assert.Equal(1440f, PlayerLogicManager.Instance().HitPointMax, 2);
+		Assert.Equal("yes", PlayerPrefs.GetString("hasused4"));
+		Do("press skillpad31", "release skillpad31");
+		Assert.Equal(88f, PlayerLogicManager.Instance().EnergyPoint);
+	}
+
+	[Fact]
 	public void WavesDoorsAndVictoryLeadBackWithTheNextFloorOpen()
 	{
 		Fight(4);

@@ -61,22 +61,20 @@ public class ShopInit : MonoBehaviour
 	public bool ConsumeCoin(int price)
 	{
 		int left;
-		bool ok = ShopData.Instance.ConsumeCoin(price, out left, false);
-		if(!ok)
-		{
-			ClickOnMe.Instance.TipShow("COIN", price - left);
-		}
-		ShowMoney();
-		return ok;
+		return Took(ShopData.Instance.ConsumeCoin(price, out left, false), "COIN", price - left);
 	}
 
 	public bool ConsumeStone(int price)
 	{
 		int left;
-		bool ok = ShopData.Instance.ConsumeStone(price, out left, false);
+		return Took(ShopData.Instance.ConsumeStone(price, out left, false), "STONE", price - left);
+	}
+
+	private bool Took(bool ok, string type, int shortfall)
+	{
 		if(!ok)
 		{
-			ClickOnMe.Instance.TipShow("STONE", price - left);
+			ClickOnMe.Instance.TipShow(type, shortfall);
 		}
 		ShowMoney();
 		return ok;

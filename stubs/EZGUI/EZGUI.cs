@@ -7,7 +7,7 @@ using UnityEngine;
 
 public struct POINTER_INFO
 {
-	public enum INPUT_EVENT { NO_CHANGE, PRESS, DOUBLE_PRESS, TAP, MOVE, DRAG, RELEASE, RELEASE_OFF }
+	public enum INPUT_EVENT { NO_CHANGE, PRESS, TAP, DRAG, RELEASE }
 	public INPUT_EVENT evt;
 	public IUIObject targetObj;
 }

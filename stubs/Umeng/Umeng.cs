@@ -24,7 +24,7 @@ namespace Umeng
 
 	public static class GA
 	{
-		public enum PaySource { AppStore, Alipay, Netbank, Unionpay, Tenpay, Paypal, Other }
+		public enum PaySource { AppStore }
 		public static void StartLevel(string level) { Analytics.Keep("startLevel " + level); }
 		public static void FinishLevel(string level) { Analytics.Keep("finishLevel " + level); }
 		public static void FailLevel(string level) { Analytics.Keep("failLevel " + level); }

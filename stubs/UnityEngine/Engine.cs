@@ -38,9 +38,7 @@ namespace UnityEngine
 		public static void Frame() { Frame(0.02f); }
 		public static void Frame(float seconds)
 		{
-			Time.unscaledDeltaTime = seconds;
 			Time.deltaTime = seconds * Time.timeScale;
-			Time.time += Time.deltaTime;
 			var behaviours = Running();
 			foreach (var mb in behaviours)
 				if (!mb.started && Runs(mb)) { mb.started = true; object r = Call(mb, "Start", null); if (r is IEnumerator e) StartCoroutine(mb, e); }

@@ -22,10 +22,7 @@ namespace UnityEngine
 		public override int GetHashCode() { return base.GetHashCode(); }
 		public override string ToString() { return name; }
 
-		public static Object Instantiate(Object original) { return Instantiate(original, Vector3.zero, Quaternion.identity, false); }
-		public static Object Instantiate(Object original, Vector3 position, Quaternion rotation) { return Instantiate(original, position, rotation, true); }
-
-		static Object Instantiate(Object original, Vector3 position, Quaternion rotation, bool place)
+		public static Object Instantiate(Object original, Vector3 position, Quaternion rotation)
 		{
 			GameObject source = original is Component c ? c.gameObject : original as GameObject;
 			if (source == null) throw new ArgumentException("Instantiate: not a GameObject or Component: " + original);
@@ -35,14 +32,15 @@ namespace UnityEngine
 				if (pair.Value is Component comp && !(comp is Transform)) FixReferences(comp, map);
 			clone.name = source.name + "(Clone)";
 			clone.transform.parent = null;
-			if (place) { clone.transform.position = position; clone.transform.rotation = rotation; }
+			clone.transform.position = position;
+			clone.transform.rotation = rotation;
 			Engine.AwakeTree(clone);
 			return original is Component ? (Object)map[original] : clone;
 		}
 
 		static GameObject CloneTree(GameObject source, Dictionary<object, object> map)
 		{
-			var go = new GameObject(source.name, false);
+			var go = new GameObject(source.name);
 			go.tag = source.tag;
 			go.layer = source.layer;
 			go.activeSelf = source.activeSelf;
@@ -126,8 +124,7 @@ namespace UnityEngine
 		public Transform transform { get; private set; }
 
 		public GameObject() : this("New Game Object") { }
-		public GameObject(string name) : this(name, true) { }
-		internal GameObject(string name, bool register)
+		public GameObject(string name)
 		{
 			this.name = name;
 			transform = new Transform { gameObject = this };
@@ -158,8 +155,6 @@ namespace UnityEngine
 		}
 
 		public T GetComponent<T>() where T : class { return components.OfType<T>().FirstOrDefault(); }
-		public Component GetComponent(Type type) { return components.FirstOrDefault(type.IsInstanceOfType); }
-		public Component GetComponent(string className) { return components.FirstOrDefault(c => c.GetType().Name == className); }
 		public T GetComponentInChildren<T>() where T : class { return GetComponentsInChildren<T>(false).FirstOrDefault(); }
 		public T[] GetComponentsInChildren<T>() where T : class { return GetComponentsInChildren<T>(false); }
 		public T[] GetComponentsInChildren<T>(bool includeInactive) where T : class
@@ -177,8 +172,6 @@ namespace UnityEngine
 
 		public Renderer renderer { get { return GetComponent<Renderer>(); } }
 		public Collider collider { get { return GetComponent<Collider>(); } }
-		public Camera camera { get { return GetComponent<Camera>(); } }
-		public AudioSource audio { get { return GetComponent<AudioSource>(); } }
 
 		/// <summary>An active object by name, or by a path "A/B" from an active object A.</summary>
 		public static GameObject Find(string name)
@@ -195,10 +188,6 @@ namespace UnityEngine
 		public static GameObject FindGameObjectWithTag(string tag)
 		{
 			return Engine.Live().FirstOrDefault(g => g.tag == tag && g.activeInHierarchy);
-		}
-		public static GameObject[] FindGameObjectsWithTag(string tag)
-		{
-			return Engine.Live().Where(g => g.tag == tag && g.activeInHierarchy).ToArray();
 		}
 
 		public void SendMessage(string methodName) { SendMessage(methodName, null); }
@@ -226,10 +215,7 @@ namespace UnityEngine
 		public string tag { get { return gameObject.tag; } set { gameObject.tag = value; } }
 		public Renderer renderer { get { return gameObject.renderer; } }
 		public Collider collider { get { return gameObject.collider; } }
-		public Camera camera { get { return gameObject.camera; } }
-		public AudioSource audio { get { return gameObject.audio; } }
 		public T GetComponent<T>() where T : class { return gameObject.GetComponent<T>(); }
-		public Component GetComponent(string className) { return gameObject.GetComponent(className); }
 		public T GetComponentInChildren<T>() where T : class { return gameObject.GetComponentInChildren<T>(); }
 		public T[] GetComponentsInChildren<T>() where T : class { return gameObject.GetComponentsInChildren<T>(false); }
 		public T[] GetComponentsInChildren<T>(bool includeInactive) where T : class { return gameObject.GetComponentsInChildren<T>(includeInactive); }
@@ -246,8 +232,6 @@ namespace UnityEngine
 	{
 		internal bool awoken, started;
 		public Coroutine StartCoroutine(IEnumerator routine) { return Engine.StartCoroutine(this, routine); }
-		public void StopAllCoroutines() { Engine.coroutines.RemoveAll(c => c.owner == this); }
-		public static void print(object message) { Debug.Log(message); }
 	}
 
 	public class Coroutine

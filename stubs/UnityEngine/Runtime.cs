@@ -14,11 +14,10 @@ namespace UnityEngine
 	public class Renderer : Component { public Material material = new Material(); }
 	public class Collider : Component { public bool enabled = true; }
 	public class Camera : Behaviour { public float fieldOfView = 60f; }
-	public class Light : Behaviour { public float intensity = 1f; }
+	public class Light : Behaviour { }
 	public class AudioSource : Behaviour
 	{
 		public bool isPlaying { get; private set; }
-		public bool mute;
 		public void Play() { isPlaying = true; }
 		public void Stop() { isPlaying = false; }
 	}
@@ -106,18 +105,14 @@ namespace UnityEngine
 	{
 		public static float timeScale = 1f;
 		public static float deltaTime { get; internal set; }
-		public static float unscaledDeltaTime { get; internal set; }
-		public static float time { get; internal set; }
 	}
 
 	public static class Debug
 	{
 		public static void Log(object message) { Console.WriteLine(message); }
-		public static void LogWarning(object message) { Console.WriteLine(message); }
-		public static void LogError(object message) { Console.WriteLine(message); }
 	}
 
-	public enum RuntimePlatform { OSXEditor, OSXPlayer, WindowsPlayer, WindowsEditor, IPhonePlayer, Android, LinuxPlayer }
+	public enum RuntimePlatform { IPhonePlayer, Android, LinuxPlayer }
 
 	public static class Application
 	{
@@ -136,7 +131,7 @@ namespace UnityEngine
 	}
 
 	public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
-	public enum KeyCode { None, Escape, Menu, Home, Space, Return }
+	public enum KeyCode { Escape }
 
 	public struct Touch
 	{
@@ -149,21 +144,20 @@ namespace UnityEngine
 	{
 		static readonly List<Touch> touches = new List<Touch>();
 		static readonly HashSet<KeyCode> keysDown = new HashSet<KeyCode>();
-		static bool mouseHeld, mouseDown, mouseUp;
+		static bool mouseDown, mouseUp;
 		public static Vector3 mousePosition { get; private set; }
 		public static int touchCount { get { return touches.Count; } }
 		public static Touch GetTouch(int index) { return touches[index]; }
 		public static bool GetKeyDown(KeyCode key) { return keysDown.Contains(key); }
-		public static bool GetMouseButton(int button) { return button == 0 && mouseHeld; }
 		public static bool GetMouseButtonDown(int button) { return button == 0 && mouseDown; }
 		public static bool GetMouseButtonUp(int button) { return button == 0 && mouseUp; }
 
 		/// <summary>The host's input: a key pressed this frame.</summary>
 		public static void PressKey(KeyCode key) { keysDown.Add(key); }
 		/// <summary>The host's input: the mouse button goes down at a point.</summary>
-		public static void MouseDown(float x, float y) { mousePosition = new Vector3(x, y, 0); mouseHeld = mouseDown = true; }
+		public static void MouseDown(float x, float y) { mousePosition = new Vector3(x, y, 0); mouseDown = true; }
 		/// <summary>The host's input: the mouse button comes up.</summary>
-		public static void MouseUp() { mouseHeld = false; mouseUp = true; }
+		public static void MouseUp() { mouseUp = true; }
 		/// <summary>The host's input: the touches on the screen this frame.</summary>
 		public static void SetTouches(params Touch[] current) { touches.Clear(); touches.AddRange(current); }
 

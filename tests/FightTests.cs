@@ -66,6 +66,7 @@ public class FightTests : GameTest
 		Do("tap AttackButton", "tap AttackButton", "tap AttackButton", "tap AttackButton");
 		Assert.Equal(2, SceneManager.EnemyKillCount);
 		Assert.True(Player.exp > 0);
+		Assert.Equal(Coin.ToString(), Text("moneyValue"));
 		for (int i = 0; i < 200 && Go("S1G4W34").GetComponent<DoorInScene>().state != EnemyStatic.DoorState.OPEN; i++)
 			Do("tap AttackButton", "frames 10", "tap CloseWhenPlayerUpgrade2Level");
 		Assert.Equal(Go("S1G4W34").transform, Go("Camera").GetComponent<FollowTransform>().targetTransform);

@@ -2,7 +2,6 @@
 // logging, the application, input, the screen and the components the game's scripts use.
 using System;
 using System.Collections.Generic;
-using System.Globalization;
 using System.IO;
 using System.Linq;
 
@@ -71,7 +70,7 @@ namespace UnityEngine
 					{
 						string[] p = line.Split('\t');
 						if (p.Length < 3) continue;
-						values[p[0]] = p[1] == "i" ? int.Parse(p[2]) : p[1] == "f" ? float.Parse(p[2], CultureInfo.InvariantCulture) : (object)p[2];
+						values[p[0]] = p[1] == "i" ? int.Parse(p[2]) : (object)p[2];
 					}
 				return values;
 			}
@@ -81,23 +80,16 @@ namespace UnityEngine
 		public static int GetInt(string key) { return GetInt(key, 0); }
 		public static int GetInt(string key, int defaultValue) { return Values.TryGetValue(key, out object v) && v is int i ? i : defaultValue; }
 		public static void SetInt(string key, int value) { Values[key] = value; }
-		public static float GetFloat(string key) { return GetFloat(key, 0f); }
-		public static float GetFloat(string key, float defaultValue) { return Values.TryGetValue(key, out object v) && v is float f ? f : defaultValue; }
-		public static void SetFloat(string key, float value) { Values[key] = value; }
 		public static string GetString(string key) { return GetString(key, ""); }
 		public static string GetString(string key, string defaultValue) { return Values.TryGetValue(key, out object v) && v is string s ? s : defaultValue; }
 		public static void SetString(string key, string value) { Values[key] = value; }
-		public static void DeleteKey(string key) { Values.Remove(key); }
 		public static void DeleteAll() { Values.Clear(); }
-		/// <summary>Reads the file again on the next access, as a new run of the program does.</summary>
-		public static void Reload() { values = null; }
 		public static IEnumerable<KeyValuePair<string, object>> All { get { return Values.OrderBy(p => p.Key); } }
 
 		public static void Save()
 		{
 			if (FilePath == null) return;
-			File.WriteAllLines(FilePath, Values.Select(p => p.Key + "\t" + (p.Value is int ? "i" : p.Value is float ? "f" : "s") + "\t"
-				+ (p.Value is float f ? f.ToString(CultureInfo.InvariantCulture) : p.Value.ToString())));
+			File.WriteAllLines(FilePath, Values.Select(p => p.Key + "\t" + (p.Value is int ? "i" : "s") + "\t" + p.Value));
 		}
 	}
 
@@ -142,6 +134,7 @@ namespace UnityEngine
 
 	public static class Input
 	{
+		/// <summary>No touch screen: the host's input is the mouse and keys.</summary>
 		static readonly List<Touch> touches = new List<Touch>();
 		static readonly HashSet<KeyCode> keysDown = new HashSet<KeyCode>();
 		static bool mouseDown, mouseUp;
@@ -158,8 +151,6 @@ namespace UnityEngine
 		public static void MouseDown(float x, float y) { mousePosition = new Vector3(x, y, 0); mouseDown = true; }
 		/// <summary>The host's input: the mouse button comes up.</summary>
 		public static void MouseUp() { mouseUp = true; }
-		/// <summary>The host's input: the touches on the screen this frame.</summary>
-		public static void SetTouches(params Touch[] current) { touches.Clear(); touches.AddRange(current); }
 
 		internal static void EndFrame() { keysDown.Clear(); mouseDown = mouseUp = false; }
 	}

@@ -11,6 +11,7 @@ using UnityEngine;
 public static class Host
 {
 	static readonly List<UIButton> held = new List<UIButton>();
+	static readonly string[] objectCommands = { "tap", "press", "release", "send", "show" };
 
 	/// <summary>A fresh start of the program: the scenes registered and the shop open.</summary>
 	public static void Start()
@@ -28,11 +29,11 @@ public static class Host
 		for (int i = 0; i < n && !Engine.QuitRequested; i++)
 		{
 			Engine.Frame();
-			foreach (UIButton b in held.ToList()) Input(b, POINTER_INFO.INPUT_EVENT.NO_CHANGE);
+			foreach (UIButton b in held.ToList()) Send(b, POINTER_INFO.INPUT_EVENT.NO_CHANGE);
 		}
 	}
 
-	static void Input(UIButton b, POINTER_INFO.INPUT_EVENT evt)
+	static void Send(UIButton b, POINTER_INFO.INPUT_EVENT evt)
 	{
 		var ptr = new POINTER_INFO { evt = evt };
 		b.OnInput(ref ptr);
@@ -51,12 +52,18 @@ public static class Host
 		case "frames": Frames(int.Parse(a[1])); return "";
 		case "prefs": return string.Join("\n", PlayerPrefs.All.Select(p => p.Key + " = " + p.Value));
 		case "quit": Application.Quit(); return "";
-		case "key": UnityEngine.Input.PressKey((KeyCode)Enum.Parse(typeof(KeyCode), a[1])); Frames(1); return "";
-		case "mouse": UnityEngine.Input.MouseDown(F(a[1]), F(a[2])); Frames(1); return "";
-		case "mouseup": UnityEngine.Input.MouseUp(); Frames(1); return "";
-		case "move": GameObject.FindObjectOfType<Joystick>().Position = new Vector2(F(a[1]), F(a[2])); Frames(1); return "";
+		case "key": Input.PressKey((KeyCode)Enum.Parse(typeof(KeyCode), a[1])); Frames(1); return "";
+		case "mouse": Input.MouseDown(F(a[1]), F(a[2])); Frames(1); return "";
+		case "mouseup": Input.MouseUp(); Frames(1); return "";
+		case "move":
+			Joystick stick = GameObject.FindObjectOfType<Joystick>();
+			if (stick == null) return "no joystick in this scene";
+			stick.Position = new Vector2(F(a[1]), F(a[2]));
+			Frames(1);
+			return "";
 		}
-		if (go == null) return a[0] == "tap" || a[0] == "press" || a[0] == "release" || a[0] == "send" || a[0] == "show" ? "no such object: " + (a.Length > 1 ? a[1] : "") : "unknown command: " + a[0];
+		if (Array.IndexOf(objectCommands, a[0]) < 0) return "unknown command: " + a[0];
+		if (go == null) return "no such object: " + a[1];
 		switch (a[0])
 		{
 		case "show": return Show(go);
@@ -65,9 +72,9 @@ public static class Host
 		if (button == null) return "no button: " + a[1];
 		switch (a[0])
 		{
-		case "tap": Input(button, POINTER_INFO.INPUT_EVENT.PRESS); Input(button, POINTER_INFO.INPUT_EVENT.TAP); break;
-		case "press": Input(button, POINTER_INFO.INPUT_EVENT.PRESS); held.Add(button); break;
-		case "release": held.Remove(button); Input(button, POINTER_INFO.INPUT_EVENT.RELEASE); break;
+		case "tap": Send(button, POINTER_INFO.INPUT_EVENT.PRESS); Send(button, POINTER_INFO.INPUT_EVENT.TAP); break;
+		case "press": Send(button, POINTER_INFO.INPUT_EVENT.PRESS); held.Add(button); break;
+		case "release": held.Remove(button); Send(button, POINTER_INFO.INPUT_EVENT.RELEASE); break;
 		}
 		Frames(1);
 		return "";

@@ -325,7 +325,6 @@ public class PlayerLogicManager : MonoBehaviour
 			_canHurt = true;
 			return;
 		}
-		state = newState == LState.STATE_DIE ? newState : LState.STATE_IDLE;
 	}
 
 	/// <summary>Each level asks level × 100 exp more.</summary>

@@ -71,7 +71,7 @@ namespace UnityEngine
 				foreach (FieldInfo f in type.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
 				{
 					object v = f.GetValue(comp);
-					if (v == null || f.Name == "<gameObject>k__BackingField") continue;
+					if (v == null) continue;
 					if (v is Object && map.TryGetValue(v, out object mapped)) f.SetValue(comp, mapped);
 					else if (v is Material m) f.SetValue(comp, new Material { name = m.name, mainTexture = m.mainTexture });
 					else if (v is Array a && typeof(Object).IsAssignableFrom(a.GetType().GetElementType()))

@@ -125,7 +125,7 @@ public class BuyItemEvent : MonoBehaviour
 			data.EquipCrystal(ID);
 			break;
 		case 3:
-			PowerupData p = data.PowerupList().First(x => x.ID == ID);
+			PowerupData p = data.Catalog.Powerups.First(x => x.ID == ID);
 			if(p.PowerupType == 0)
 			{
 				ClickOnMe.Instance.SendMessage(new[] { "", "BuyHealthBar", "BuyEnergyBar", "BuyPowerBar" }[ID]);
@@ -155,7 +155,7 @@ public class BuyItemEvent : MonoBehaviour
 	/// <summary>A booster: bought while its count is below its limit less one.</summary>
 	void ClickConsumeBUY()
 	{
-		PowerupData p = ShopData.Instance.PowerupList().First(x => x.ID == ID);
+		PowerupData p = ShopData.Instance.Catalog.Powerups.First(x => x.ID == ID);
 		BoostData bd = ShopData.Instance.GetMyBoostList().FirstOrDefault(x => x.ID == ID);
 		if(bd != null && bd.BuyCount >= p.BuyLimit - 1)
 		{

@@ -362,7 +362,7 @@ public class ShopData
 	public List<AchievementData> GetAchievementList()
 	{
 		List<AchievementData> list = new List<AchievementData>();
-		foreach(AchievementData d in Read<ShopCatalog>("ShopCatalog").Achievements)
+		foreach(AchievementData d in catalog.Achievements)
 		{
 			d.NowCount = d.Kind == "KILL" ? PlayerPrefs.GetInt("KillCount") : GetMaxGate();
 			d.IsGotIt = d.NowCount >= d.TargetCount ? 1 : 0;

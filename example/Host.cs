@@ -48,7 +48,12 @@ public static class Host
 		UIButton button = go == null ? null : go.GetComponent<UIButton>();
 		switch (a[0])
 		{
-		case "load": Application.LoadLevel(a[1]); Frames(2); return "";
+		case "load":
+			if (!Engine.Scenes.ContainsKey(a[1])) return "no such scene: " + a[1];
+			if (a[1] == "HunterSpace" && !PlayerPrefs.HasKey("Gate")) return "choose a floor in the shop's level list first";
+			Application.LoadLevel(a[1]);
+			Frames(2);
+			return "";
 		case "frames": Frames(int.Parse(a[1])); return "";
 		case "prefs": return string.Join("\n", PlayerPrefs.All.Select(p => p.Key + " = " + p.Value));
 		case "quit": Application.Quit(); return "";
@@ -67,7 +72,9 @@ public static class Host
 		switch (a[0])
 		{
 		case "show": return Show(go);
-		case "send": go.SendMessage(a[2], a.Length > 3 ? a[3] : null); Frames(1); return "";
+		case "send":
+			if (go.GetComponent<ZCStoreEventHandler>() != null) return "only the payment SDK answers a purchase";
+			go.SendMessage(a[2], a.Length > 3 ? a[3] : null); Frames(1); return "";
 		}
 		if (button == null) return "no button: " + a[1];
 		switch (a[0])
@@ -90,7 +97,10 @@ public static class Host
 		return sb.ToString();
 	}
 
-	/// <summary>Gives a component's unset public object fields new child objects named after the field.</summary>
+	/// <summary>
+	/// Gives a component's unset public object fields new child objects named after the field;
+	/// a TextHandler field is left for the builder to point at its label's handler.
+	/// </summary>
 	public static T Fill<T>(T c) where T : Component
 	{
 		foreach (FieldInfo f in c.GetType().GetFields(BindingFlags.Public | BindingFlags.Instance))
@@ -100,7 +110,7 @@ public static class Host
 			if (t == typeof(GameObject)) f.SetValue(c, Child(c.gameObject, f.Name));
 			else if (t == typeof(Transform)) f.SetValue(c, Child(c.gameObject, f.Name).transform);
 			else if (t == typeof(Material)) f.SetValue(c, new Material());
-			else if (typeof(Component).IsAssignableFrom(t)) f.SetValue(c, Add(Child(c.gameObject, f.Name), t));
+			else if (typeof(Component).IsAssignableFrom(t) && t != typeof(TextHandler)) f.SetValue(c, Add(Child(c.gameObject, f.Name), t));
 		}
 		return c;
 	}

@@ -17,6 +17,7 @@ public abstract class GameTest
 		GameGlobal.currentGate = 0;
 		SceneManager.EnemyKillCount = 0;
 		ZCStore.AnswerPaid(false);
+		ZCStoreEventHandler.purchaseType = string.Empty;
 		Umeng.Analytics.Sent.Clear();
 		Host.Start();
 	}

@@ -9,6 +9,8 @@ public class PurchaseTests : GameTest
 		Do("tap BtnGuns", "tap 2/btnBuy", "send ClickEvent TipBuyYes");
 		Assert.Equal("packcoin_one", ZCStore.LastProduct);
 		Assert.Equal(2000, Coin);
+		Assert.Equal("only the payment SDK answers a purchase", Do("send ZCStoreEventHandler OnPurchaseSuccess packcoin_one"));
+		Assert.Equal(2000, Coin);
 		Assert.Equal(string.Empty, ZCStoreEventHandler.purchaseType);
 
 		ZCStore.AnswerPaid(true);

@@ -10,5 +10,7 @@ public class StartTests : GameTest
 		Assert.Equal("Shop", Application.loadedLevelName);
 		Assert.Equal("2000", Text("LblCoin"));
 		Assert.True(Active("ListWeapons"));
+		Assert.Equal("choose a floor in the shop's level list first", Do("load HunterSpace"));
+		Assert.Equal("Shop", Application.loadedLevelName);
 	}
 }

@@ -84,6 +84,7 @@ public static class FightScene
 		control.WhenFirstUsingSP = Window<WhenFirstUseEnergyBar>("WhenFirstUseEnergyBar");
 		Fill(control);
 
+		Fill(new GameObject("SoundManager").AddComponent<SoundManager>());
 		var scene = new GameObject("SceneManager").AddComponent<SceneManager>();
 		scene.bloodPanelMgr = Medic("BloodCoinPanel");
 		scene.energyPanelMgr = Medic("EnergyStonePanel");

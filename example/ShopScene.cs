@@ -20,9 +20,8 @@ public static class ShopScene
 
 	static void Persistent()
 	{
-		if (GameObject.Find("SoundManager") != null) return;
+		if (GameObject.Find("ZCStoreEventHandler") != null) return;
 		new GameObject("AnalyticsEventHandler").AddComponent<AnalyticsEventHandler>();
-		Fill(new GameObject("SoundManager").AddComponent<SoundManager>());
 		new GameObject("ApplicationManager").AddComponent<ApplicationManager>();
 		new GameObject("HeGameHandler").AddComponent<HeGameHandler>();
 		new GameObject("ZCStoreEventHandler").AddComponent<ZCStoreEventHandler>();

@@ -152,12 +152,15 @@ public class BuyItemEvent : MonoBehaviour
 		ShowAgain(tab);
 	}
 
-	/// <summary>A booster: bought while its count is below its limit less one.</summary>
+	/// <summary>
+	/// A booster: bought while its count is below its limit less one and none waits to be used.
+	/// Both lists that show boosters are rebuilt.
+	/// </summary>
 	void ClickConsumeBUY()
 	{
 		PowerupData p = ShopData.Instance.Catalog.Powerups.First(x => x.ID == ID);
 		BoostData bd = ShopData.Instance.GetMyBoostList().FirstOrDefault(x => x.ID == ID);
-		if(bd != null && bd.BuyCount >= p.BuyLimit - 1)
+		if(bd != null && bd.BuyCount >= p.BuyLimit - 1 || PlayerPrefs.GetString("hasused" + ID) == "no")
 		{
 			return;
 		}
@@ -167,6 +170,8 @@ public class BuyItemEvent : MonoBehaviour
 		}
 		ShopData.Instance.AddBoost(ID);
 		PlayerPrefs.SetString("hasused" + ID, "no");
+		ClickOnMe.Instance.LoadedCart[(int)ShopItem.Accessory] = 0;
+		ClickOnMe.Instance.LoadedCart[(int)ShopItem.PowerUps] = 0;
 		ShowAgain(PlayerPrefs.GetInt("SelectedTab"));
 	}
 

@@ -52,16 +52,15 @@ public class ControllerChallege : MonoBehaviour
 			
 			if(i == 0 )
 			{
-				// Map 1 is open while fewer than 10 of its floors are unlocked; at 10 or more no
-				// tap handler is added and the lock and new images are left as the prefab has
-				// them.
+				// Map 1 is always open. While fewer than 10 of its floors are unlocked its lock is
+				// hidden and its new image shown; at 10 or more they are left as the prefab has them.
 				if(ShopData.Instance.GetUnlockFloorByGateID(1).Count < 10)
 				{
 					cd.ImgLock.gameObject.SetActive(false);
 					cd.ImgNew.gameObject.SetActive(true);
-					cd.Img[i].AddInputDelegate(this.RequestGate);
-					cd.BtnGo.AddInputDelegate(this.RequestGate);
 				}
+				cd.Img[i].AddInputDelegate(this.RequestGate);
+				cd.BtnGo.AddInputDelegate(this.RequestGate);
 			}
 			if(i == 1)
 			{

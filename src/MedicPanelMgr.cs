@@ -53,6 +53,7 @@ public class MedicPanelMgr : MonoBehaviour
         }
         else
         {
+            purchaseTip.SetActive(false);
             isMoneyPurchase = false;
         }
         // Shown and hidden by position alone (x 0 or 3000); the panel object stays active.

@@ -1,7 +1,7 @@
 using UnityEngine;
 
 /// <summary>
-/// Plays the background music across scenes.
+/// Plays the fight scene's background music.
 /// </summary>
 public class SoundManager : MonoBehaviour
 {
@@ -11,7 +11,6 @@ public class SoundManager : MonoBehaviour
 	void Awake()
 	{
 		Instance = this;
-		DontDestroyOnLoad(gameObject);
 	}
 
 	public bool EnableBGM

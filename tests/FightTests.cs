@@ -198,6 +198,13 @@ public class FightTests : GameTest
 		Assert.Equal("5", Text("energyNum"));
 		Assert.Equal(10, Stone);
 		Assert.Equal("10", Text("diamandValue"));
+
+		ShopData.Instance.AddCoin(2000);
+		Do("send SceneManager ClickBloodBar");
+		Assert.False(Scene.bloodPanelMgr.purchaseTip.activeSelf);
+		Do("send SceneManager PurchaseBlood");
+		Assert.Equal("10", Text("bloodNum"));
+		Assert.Equal(0, Coin);
 	}
 
 	[Fact]

@@ -32,7 +32,11 @@ public class LevelChoiceTests : GameTest
 	public void GatesOpenInTurnAcrossMaps()
 	{
 		ShopData.Instance.OpenFirstFloor(1);
-		for (int floor = 1; floor <= 10; floor++) ShopData.Instance.OpenNextGate(1, floor);
+		for (int floor = 1; floor < 10; floor++) ShopData.Instance.OpenNextGate(1, floor);
+		Do("load Shop", "tap Tab5", "tap Img1");
+		Assert.Equal(1, PlayerPrefs.GetInt("Scene"));
+		Assert.True(Get<UIButton>("Floor10").controlIsEnabled);
+		ShopData.Instance.OpenNextGate(1, 10);
 		Assert.Equal(11, ShopData.Instance.GetMaxGate());
 		ShopData.Instance.OpenNextGate(1, 3);
 		Assert.Equal(10, ShopData.Instance.GetUnlockFloorByGateID(1).Count);

@@ -120,15 +120,21 @@ public class ShopTests : GameTest
 	public void BoostersAreBoughtUpToTheirLimitAndSkinsWorn()
 	{
 		ShopData.Instance.AddCoin(10000);
-		Do("tap BtnCrystal");
-		for (int i = 0; i < 6; i++) Do("tap 4/btnBuy");
-		Assert.Equal(5, ShopData.Instance.GetMyBoostList().Single().BuyCount);
-		Assert.Equal(7000, Coin);
+		Do("tap BtnPowerUps", "tap BtnCrystal", "tap 4/btnBuy", "tap 4/btnBuy");
+		Assert.Equal(11000, Coin);
 		Assert.Equal("no", PlayerPrefs.GetString("hasused4"));
 		Do("tap BtnPowerUps");
+		Assert.Equal("BTN_USE", Row("ListPowerUps", "4").LblBuy.textId);
+		Do("tap 4/btnBuy");
+		Assert.Equal(11000, Coin);
+		for (int fight = 0; fight < 5; fight++)
+		{
+			PlayerPrefs.SetString("hasused4", "yes");
+			Do("tap 4/btnBuy");
+		}
+		Assert.Equal(5, ShopData.Instance.GetMyBoostList().Single().BuyCount);
+		Assert.Equal(7000, Coin);
 		Assert.Equal("BTN_SOLD_OUT", Row("ListPowerUps", "4").LblBuy.textId);
-		Do("tap 5/btnBuy");
-		Assert.Equal("BTN_USE", Row("ListPowerUps", "5").LblBuy.textId);
 
 		ShopData.Instance.OpenFirstFloor(1);
 		ShopData.Instance.OpenNextGate(1, 1);
@@ -175,6 +181,9 @@ public class ShopTests : GameTest
 		Assert.True(ShopData.Instance.IsMusicOn());
 		Assert.True(ShopData.Instance.IsSoundOn());
 		Assert.True(SoundManager.Instance.BGM.isPlaying);
+		Do("load Shop", "send ClickEvent Music");
+		Assert.Equal("音乐：关", Text("LblMusic"));
+		Assert.True(SoundManager.Instance == null);
 	}
 
 	[Fact]
@@ -213,9 +222,10 @@ public class ShopTests : GameTest
 	[Fact]
 	public void LanguageChoiceRelabels()
 	{
-		Do("send ClickEvent SetLanguage");
+		Do("tap 2/btnBuy", "send ClickEvent SetLanguage");
 		Assert.True(Active("LanguageList"));
 		Do("tap LangEn");
+		Assert.Equal("Equip", Row("ListWeapons", "1").LblBuy.Text);
 		Assert.Equal("Music: On", Text("LblMusic"));
 		Assert.Equal("Iron Sword", Row("ListWeapons", "1").ItemName.Text);
 		Assert.Equal("en", PlayerPrefs.GetString("Language"));

@@ -21,8 +21,7 @@ namespace UnityEngine
 		public void Stop() { isPlaying = false; }
 	}
 
-	public class YieldInstruction { }
-	public sealed class WaitForSeconds : YieldInstruction
+	public sealed class WaitForSeconds
 	{
 		internal readonly float seconds;
 		public WaitForSeconds(float seconds) { this.seconds = seconds; }

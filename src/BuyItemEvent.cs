@@ -32,7 +32,9 @@ public class BuyItemEvent : MonoBehaviour
 
 	private static readonly string[] ShowTab = { "Weapons", "Guns", "Crystal", "PowerUps" };
 
-	/// <summary>Shows state n of the picture: its nth child, when it has states.</summary>
+	/// <summary>
+	/// Shows state n of the picture: its nth child, when it has states.
+	/// </summary>
 	public void Switch(int n)
 	{
 		for(int i = 0; i < ItemPic.transform.childCount; i++)
@@ -128,7 +130,18 @@ public class BuyItemEvent : MonoBehaviour
 			PowerupData p = data.Catalog.Powerups.First(x => x.ID == ID);
 			if(p.PowerupType == 0)
 			{
-				ClickOnMe.Instance.SendMessage(new[] { "", "BuyHealthBar", "BuyEnergyBar", "BuyPowerBar" }[ID]);
+				switch(ID)
+				{
+				case 1:
+					ClickOnMe.Instance.SendMessage("BuyHealthBar");
+					break;
+				case 2:
+					ClickOnMe.Instance.SendMessage("BuyEnergyBar");
+					break;
+				case 3:
+					ClickOnMe.Instance.SendMessage("BuyPowerBar");
+					break;
+				}
 			}
 			else if(p.PowerupType == 1)
 			{

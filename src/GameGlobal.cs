@@ -11,7 +11,9 @@ public static class GameGlobal
 	public static bool isVictory = false;
 	public static int currentGate = 0;
 
-	/// <summary>True until the shop has been opened once (ClickOnMe.Start saves "FirstOpen").</summary>
+	/// <summary>
+	/// True until the shop has been opened once (ClickOnMe.Start saves "FirstOpen").
+	/// </summary>
 	public static bool IsFirstOpen()
 	{
 		return !PlayerPrefs.HasKey("FirstOpen");
@@ -27,7 +29,9 @@ public static class GameGlobal
 		Application.LoadLevel("Shop");
 	}
 
-	/// <summary>Back to the shop's level list.</summary>
+	/// <summary>
+	/// Back to the shop's level list.
+	/// </summary>
 	public static void ReturnGate()
 	{
 		PlayerPrefs.SetInt("GoShop", 3);

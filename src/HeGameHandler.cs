@@ -6,7 +6,9 @@ using UnityEngine;
 public class HeGameHandler : MonoBehaviour
 {
 	public static HeGameHandler Instance;
-	/// <summary>Set by the channel build only.</summary>
+	/// <summary>
+	/// Set by the channel build only.
+	/// </summary>
 	public static bool isHeGameMode = false;
 
 	public static bool isBackgroundMusicOn

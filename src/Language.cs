@@ -14,7 +14,9 @@ public static class Language
 		get { return PlayerPrefs.GetString("Language", "zh"); }
 	}
 
-	/// <summary>The text of the key in the current language; a missing key gives the key.</summary>
+	/// <summary>
+	/// The text of the key in the current language; a missing key gives the key.
+	/// </summary>
 	public static string Get(string key)
 	{
 		if(texts == null)
@@ -37,7 +39,9 @@ public static class Language
 		return Current == "en" ? t[2] : t[1];
 	}
 
-	/// <summary>Saves the language and shows every TextHandler's key in it.</summary>
+	/// <summary>
+	/// Saves the language and shows every TextHandler's key in it.
+	/// </summary>
 	public static void SetLanguage(string code)
 	{
 		PlayerPrefs.SetString("Language", code);

@@ -10,10 +10,21 @@ public class MapInfo
 {
 	[XmlAttribute] public int ID;
 	[XmlAttribute] public string Name;
-	[XmlAttribute] public float MapX, MapY, MapZ;
-	[XmlAttribute] public float SpawnX, SpawnY, SpawnZ;
+	[XmlAttribute] public float MapX;
+	[XmlAttribute] public float MapY;
+	[XmlAttribute] public float MapZ;
+	[XmlAttribute] public float SpawnX;
+	[XmlAttribute] public float SpawnY;
+	[XmlAttribute] public float SpawnZ;
 	[XmlElement("Floor")] public List<FloorData> Floors;
 
-	public Vector3 MapPos { get { return new Vector3(MapX, MapY, MapZ); } }
-	public Vector3 PlayerSpawnPos { get { return new Vector3(SpawnX, SpawnY, SpawnZ); } }
+	public Vector3 MapPos
+	{
+		get { return new Vector3(MapX, MapY, MapZ); }
+	}
+
+	public Vector3 PlayerSpawnPos
+	{
+		get { return new Vector3(SpawnX, SpawnY, SpawnZ); }
+	}
 }

@@ -53,9 +53,16 @@ public class PlayerLogicManager : MonoBehaviour
 		}
 	}
 
-	public bool HANDSWORD, HANDLONG, HANDDOUBLE;
-	public bool GUNISSHORT, GUNISLONG;
-	public bool hasRecoveryHealthcrystal, hasRecoveryEnergycrystal, hasLowerSPcrystal, hasIncreaseDamagecrystal, hasIncreaseHealthcrystal;
+	public bool HANDSWORD;
+	public bool HANDLONG;
+	public bool HANDDOUBLE;
+	public bool GUNISSHORT;
+	public bool GUNISLONG;
+	public bool hasRecoveryHealthcrystal;
+	public bool hasRecoveryEnergycrystal;
+	public bool hasLowerSPcrystal;
+	public bool hasIncreaseDamagecrystal;
+	public bool hasIncreaseHealthcrystal;
 	public float _hitPoint;
 	public float HitPointMax;
 	public float EnergyPoint;
@@ -68,10 +75,20 @@ public class PlayerLogicManager : MonoBehaviour
 	public GameObject moveJoyLeft;
 	public Joystick moveJoystick;
 	public string weaponInHandName;
-	public bool _swordSkill1ispress, _longSkill1ispress;
-	public SkillData Skill1, Skill2, Skill4, Skill5;
-	public bool Skill1isCD = true, Skill2isCD = true, Skill4isCD = true, Skill5isCD = true;
-	public float Skill1CDtime, Skill2CDtime, Skill4CDtime, Skill5CDtime;
+	public bool _swordSkill1ispress;
+	public bool _longSkill1ispress;
+	public SkillData Skill1;
+	public SkillData Skill2;
+	public SkillData Skill4;
+	public SkillData Skill5;
+	public bool Skill1isCD = true;
+	public bool Skill2isCD = true;
+	public bool Skill4isCD = true;
+	public bool Skill5isCD = true;
+	public float Skill1CDtime;
+	public float Skill2CDtime;
+	public float Skill4CDtime;
+	public float Skill5CDtime;
 	public LState state = LState.STATE_IDLE;
 	public float damage;
 	public float reach;
@@ -111,8 +128,21 @@ public class PlayerLogicManager : MonoBehaviour
 		int type = data.GetWeaponTypeInHand(out weaponInHandName);
 		WeaponData weapon = data.Catalog.Weapons.First(w => w.ID == data.GetWeaponInHand());
 		WeaponData gun = data.Catalog.Guns.First(g => g.ID == data.GetGunInHand());
-		HitPointMax = new[] { 0f, 1000f, 900f, 800f }[type];
-		reach = new[] { 0f, 3f, 4f, 2.5f }[type];
+		switch(type)
+		{
+		case 1:
+			HitPointMax = 1000f;
+			reach = 3f;
+			break;
+		case 2:
+			HitPointMax = 900f;
+			reach = 4f;
+			break;
+		case 3:
+			HitPointMax = 800f;
+			reach = 2.5f;
+			break;
+		}
 		damage = weapon.Damage;
 		gunDamage = gun.Damage;
 		gunReach = GUNISLONG ? 10f : 6f;
@@ -146,7 +176,9 @@ public class PlayerLogicManager : MonoBehaviour
 		JoinPad();
 	}
 
-	/// <summary>The fight pad's buttons go to ControlManager's events for the weapon in hand.</summary>
+	/// <summary>
+	/// The fight pad's buttons go to ControlManager's events for the weapon in hand.
+	/// </summary>
 	private void JoinPad()
 	{
 		ControlManager cm = ControlManager.Instance();
@@ -285,7 +317,9 @@ public class PlayerLogicManager : MonoBehaviour
 		}
 	}
 
-	/// <summary>A skill costs energy (a fifth less with the SP crystal); short of it, nothing happens.</summary>
+	/// <summary>
+	/// A skill costs energy (a fifth less with the SP crystal); short of it, nothing happens.
+	/// </summary>
 	private void UseSkill(SkillData skill, float factor)
 	{
 		float cost = hasLowerSPcrystal ? skill.Energy * 0.8f : skill.Energy;
@@ -311,7 +345,23 @@ public class PlayerLogicManager : MonoBehaviour
 		case LState.STATE_ATTACK_SKILL:
 		case LState.STATE_ATTACK_L_SKILL:
 		case LState.STATE_ATTACK_D_SKILL:
-			UseSkill(action == LAction.ACTION_SKILL_1 ? Skill1 : action == LAction.ACTION_SKILL_2 ? Skill2 : action == LAction.ACTION_SKILL_4 ? Skill4 : Skill5, 1f);
+			SkillData skill;
+			switch(action)
+			{
+			case LAction.ACTION_SKILL_1:
+				skill = Skill1;
+				break;
+			case LAction.ACTION_SKILL_2:
+				skill = Skill2;
+				break;
+			case LAction.ACTION_SKILL_4:
+				skill = Skill4;
+				break;
+			default:
+				skill = Skill5;
+				break;
+			}
+			UseSkill(skill, 1f);
 			break;
 		case LState.STATE_REVIVE:
 		case LState.STATE_REVIVE_L:
@@ -327,7 +377,9 @@ public class PlayerLogicManager : MonoBehaviour
 		}
 	}
 
-	/// <summary>Each level asks level × 100 exp more.</summary>
+	/// <summary>
+	/// Each level asks level × 100 exp more.
+	/// </summary>
 	public void AddExp(int amount)
 	{
 		exp += amount;

@@ -75,7 +75,9 @@ public class ShopData
 		PlayerPrefs.SetString(key, string.Join(",", values));
 	}
 
-	/// <summary>Pairs saved as "id:value,id:value".</summary>
+	/// <summary>
+	/// Pairs saved as "id:value,id:value".
+	/// </summary>
 	private static List<int[]> Pairs(string key)
 	{
 		return PlayerPrefs.GetString(key).Split(new[] { ',' }, StringSplitOptions.RemoveEmptyEntries)
@@ -143,18 +145,65 @@ public class ShopData
 	#endregion
 
 	#region bars
-	public int GetHealthBarNum() { return PlayerPrefs.GetInt("HealthBar"); }
-	public int GetEnergyBarNum() { return PlayerPrefs.GetInt("EnergyBar"); }
-	public int GetPowerBarNum() { return PlayerPrefs.GetInt("PowerBar"); }
-	public void AddOnceHealthBar(int n) { PlayerPrefs.SetInt("HealthBar", GetHealthBarNum() + n); }
-	public void AddOnceEnergyBar(int n) { PlayerPrefs.SetInt("EnergyBar", GetEnergyBarNum() + n); }
-	public void AddOncePowerBar(int n) { PlayerPrefs.SetInt("PowerBar", GetPowerBarNum() + n); }
-	public void ConsumeOnceHealthBar() { PlayerPrefs.SetInt("HealthBar", Math.Max(0, GetHealthBarNum() - 1)); }
-	public void ConsumeOnceEnergyBar() { PlayerPrefs.SetInt("EnergyBar", Math.Max(0, GetEnergyBarNum() - 1)); }
-	public void ConsumeOncePowerBar() { PlayerPrefs.SetInt("PowerBar", Math.Max(0, GetPowerBarNum() - 1)); }
-	public int GetHealthBarPrice() { return Powerup(1).CoinPrice; }
-	public int GetEnergyBarPrice() { return Powerup(2).StonePrice; }
-	public int GetPowerBarPrice() { return Powerup(3).StonePrice; }
+	public int GetHealthBarNum()
+	{
+		return PlayerPrefs.GetInt("HealthBar");
+	}
+
+	public int GetEnergyBarNum()
+	{
+		return PlayerPrefs.GetInt("EnergyBar");
+	}
+
+	public int GetPowerBarNum()
+	{
+		return PlayerPrefs.GetInt("PowerBar");
+	}
+
+	public void AddOnceHealthBar(int n)
+	{
+		PlayerPrefs.SetInt("HealthBar", GetHealthBarNum() + n);
+	}
+
+	public void AddOnceEnergyBar(int n)
+	{
+		PlayerPrefs.SetInt("EnergyBar", GetEnergyBarNum() + n);
+	}
+
+	public void AddOncePowerBar(int n)
+	{
+		PlayerPrefs.SetInt("PowerBar", GetPowerBarNum() + n);
+	}
+
+	public void ConsumeOnceHealthBar()
+	{
+		PlayerPrefs.SetInt("HealthBar", Math.Max(0, GetHealthBarNum() - 1));
+	}
+
+	public void ConsumeOnceEnergyBar()
+	{
+		PlayerPrefs.SetInt("EnergyBar", Math.Max(0, GetEnergyBarNum() - 1));
+	}
+
+	public void ConsumeOncePowerBar()
+	{
+		PlayerPrefs.SetInt("PowerBar", Math.Max(0, GetPowerBarNum() - 1));
+	}
+
+	public int GetHealthBarPrice()
+	{
+		return Powerup(1).CoinPrice;
+	}
+
+	public int GetEnergyBarPrice()
+	{
+		return Powerup(2).StonePrice;
+	}
+
+	public int GetPowerBarPrice()
+	{
+		return Powerup(3).StonePrice;
+	}
 
 	private PowerupData Powerup(int id)
 	{
@@ -163,12 +212,35 @@ public class ShopData
 	#endregion
 
 	#region settings
-	public bool IsMusicOn() { return PlayerPrefs.GetInt("Music", 1) == 1; }
-	public bool IsSoundOn() { return PlayerPrefs.GetInt("Sound", 1) == 1; }
-	public void OpenMusic() { PlayerPrefs.SetInt("Music", 1); }
-	public void CloseMusic() { PlayerPrefs.SetInt("Music", 0); }
-	public void OpenSound() { PlayerPrefs.SetInt("Sound", 1); }
-	public void CloseSound() { PlayerPrefs.SetInt("Sound", 0); }
+	public bool IsMusicOn()
+	{
+		return PlayerPrefs.GetInt("Music", 1) == 1;
+	}
+
+	public bool IsSoundOn()
+	{
+		return PlayerPrefs.GetInt("Sound", 1) == 1;
+	}
+
+	public void OpenMusic()
+	{
+		PlayerPrefs.SetInt("Music", 1);
+	}
+
+	public void CloseMusic()
+	{
+		PlayerPrefs.SetInt("Music", 0);
+	}
+
+	public void OpenSound()
+	{
+		PlayerPrefs.SetInt("Sound", 1);
+	}
+
+	public void CloseSound()
+	{
+		PlayerPrefs.SetInt("Sound", 0);
+	}
 	#endregion
 
 	#region catalogue
@@ -203,7 +275,9 @@ public class ShopData
 		return catalog.Bank.Select(b => b.Name).ToArray();
 	}
 
-	/// <summary>Read anew, so that a list may change its rows without changing the catalogue.</summary>
+	/// <summary>
+	/// Read anew, so that a list may change its rows without changing the catalogue.
+	/// </summary>
 	public List<PowerupData> PowerupList()
 	{
 		return Read<ShopCatalog>("ShopCatalog").Powerups;
@@ -233,15 +307,50 @@ public class ShopData
 		equipped = new ArrayList { GetGunInHand().ToString() };
 	}
 
-	public void AddWeapon(int id) { AddInt("MyWeapons", id); }
-	public void AddGun(int id) { AddInt("MyGuns", id); }
-	public void AddSkin(int id) { AddInt("MySkins", id); }
-	public int GetWeaponInHand() { return PlayerPrefs.GetInt("WeaponInHand"); }
-	public int GetGunInHand() { return PlayerPrefs.GetInt("GunInHand"); }
-	public void SetWeaponInHand(int id) { PlayerPrefs.SetInt("WeaponInHand", id); }
-	public void SetGunInHand(int id) { PlayerPrefs.SetInt("GunInHand", id); }
-	public int GetSkinOnBody() { return PlayerPrefs.GetInt("SkinOnBody"); }
-	public void SetSkinOnBody(int id) { PlayerPrefs.SetInt("SkinOnBody", id); }
+	public void AddWeapon(int id)
+	{
+		AddInt("MyWeapons", id);
+	}
+
+	public void AddGun(int id)
+	{
+		AddInt("MyGuns", id);
+	}
+
+	public void AddSkin(int id)
+	{
+		AddInt("MySkins", id);
+	}
+
+	public int GetWeaponInHand()
+	{
+		return PlayerPrefs.GetInt("WeaponInHand");
+	}
+
+	public int GetGunInHand()
+	{
+		return PlayerPrefs.GetInt("GunInHand");
+	}
+
+	public void SetWeaponInHand(int id)
+	{
+		PlayerPrefs.SetInt("WeaponInHand", id);
+	}
+
+	public void SetGunInHand(int id)
+	{
+		PlayerPrefs.SetInt("GunInHand", id);
+	}
+
+	public int GetSkinOnBody()
+	{
+		return PlayerPrefs.GetInt("SkinOnBody");
+	}
+
+	public void SetSkinOnBody(int id)
+	{
+		PlayerPrefs.SetInt("SkinOnBody", id);
+	}
 
 	public int GetWeaponTypeInHand(out string nameKey)
 	{
@@ -257,7 +366,9 @@ public class ShopData
 		return g.WeaponType;
 	}
 
-	/// <summary>In the order they were bought, the equipped ones in the order they were equipped.</summary>
+	/// <summary>
+	/// In the order they were bought, the equipped ones in the order they were equipped.
+	/// </summary>
 	public List<CrystalData> GetMyCrystalList()
 	{
 		return Pairs("MyCrystals").Select(p => new CrystalData { CrystalID = p[0], Equipped = p[1] }).ToList();
@@ -273,7 +384,9 @@ public class ShopData
 		}
 	}
 
-	/// <summary>With every slot taken, the crystal equipped first comes off.</summary>
+	/// <summary>
+	/// With every slot taken, the crystal equipped first comes off.
+	/// </summary>
 	public void EquipCrystal(int id)
 	{
 		List<int[]> pairs = Pairs("MyCrystals");
@@ -325,7 +438,9 @@ public class ShopData
 		PlayerPrefs.SetInt("Skill" + id, level);
 	}
 
-	/// <summary>The skill at the player's level: each level above 1 adds a quarter of its damage.</summary>
+	/// <summary>
+	/// The skill at the player's level: each level above 1 adds a quarter of its damage.
+	/// </summary>
 	public SkillData GetSkill(int id)
 	{
 		SkillData s = Read<ShopCatalog>("ShopCatalog").Skills.First(x => x.ID == id);
@@ -341,7 +456,9 @@ public class ShopData
 			.ToDictionary(n => n, n => PlayerPrefs.GetInt("Tutorial" + n) == 1 ? 0 : 1);
 	}
 
-	/// <summary>True the first time only; the tutorial is then saved as done.</summary>
+	/// <summary>
+	/// True the first time only; the tutorial is then saved as done.
+	/// </summary>
 	public bool IsFirstOpen(string name)
 	{
 		if(PlayerPrefs.GetInt("Tutorial" + name) == 1)
@@ -383,7 +500,9 @@ public class ShopData
 		AddInt("Floors" + map, 1);
 	}
 
-	/// <summary>The highest gate open, counted as (map - 1) * 10 + floor; 0 before any.</summary>
+	/// <summary>
+	/// The highest gate open, counted as (map - 1) * 10 + floor; 0 before any.
+	/// </summary>
 	public int GetMaxGate()
 	{
 		int max = 0;
@@ -397,7 +516,9 @@ public class ShopData
 		return max;
 	}
 
-	/// <summary>Opens the gate after the one won: the next floor, or floor 1 of the next map.</summary>
+	/// <summary>
+	/// Opens the gate after the one won: the next floor, or floor 1 of the next map.
+	/// </summary>
 	public void OpenNextGate(int map, int floor)
 	{
 		if(floor < 10)
@@ -410,7 +531,9 @@ public class ShopData
 		}
 	}
 
-	/// <summary>The strongest weapon whose unlock level the gate has reached.</summary>
+	/// <summary>
+	/// The strongest weapon whose unlock level the gate has reached.
+	/// </summary>
 	public WeaponData GetRecommWeapon(int gate)
 	{
 		WeaponData w = catalog.Weapons.Where(x => x.UnlockLevel <= gate).OrderByDescending(x => x.Damage).First();
@@ -439,7 +562,9 @@ public class ShopData
 	}
 	#endregion
 
-	/// <summary>Buys a pack with real money: the payment SDK answers ZCStoreEventHandler.</summary>
+	/// <summary>
+	/// Buys a pack with real money: the payment SDK answers ZCStoreEventHandler.
+	/// </summary>
 	public void MoneyPurchase(string productId)
 	{
 		AnalyticsEventHandler.Instance.PurchaseStart(productId);

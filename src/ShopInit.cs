@@ -1,5 +1,4 @@
 using UnityEngine;
-using System.Linq;
 
 /// <summary>
 /// The shop scene's money labels, taps, the weapon in hand and the preview figure's weapon and gun.
@@ -57,7 +56,9 @@ public class ShopInit : MonoBehaviour
 		ShowMoney();
 	}
 
-	/// <summary>Takes the price when there is enough; else shows the shortage tip.</summary>
+	/// <summary>
+	/// Takes the price when there is enough; else shows the shortage tip.
+	/// </summary>
 	public bool ConsumeCoin(int price)
 	{
 		int left;

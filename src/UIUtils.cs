@@ -14,7 +14,9 @@ public static class UIUtils
 
 	private static readonly float[] ratios = { 16f / 9f, 4f / 3f, 5f / 3f, 3f / 2f };
 
-	/// <summary>The ratio nearest the screen's width to height.</summary>
+	/// <summary>
+	/// The ratio nearest the screen's width to height.
+	/// </summary>
 	public static ScreenRatio GetScreenRatioIndex()
 	{
 		float r = (float)Screen.width / Screen.height;

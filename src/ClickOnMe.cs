@@ -398,18 +398,18 @@ public class ClickOnMe : MonoBehaviour{
 	}
 	/// <summary>
 	/// The tab name comes from the focused UI object. A tap on Tab1 right after ShowFloor set
-	/// SelectedTab5 goes through GoGame, which also switches the panel; the flag clears on any
-	/// focused tap.
+	/// SelectedTab5 goes through GoGame, before the tab is stored, so GoGame still switches the
+	/// panel; the flag clears on any focused tap.
 	/// </summary>
 	private void Clicked(){
 		HideFirst();
 		ShopInit.Instance.HideTryTip();
 		if(UIManager.instance.FocusGameObject != null){
-			SelectedTab = UIManager.instance.FocusGameObject.name;
-			SetTab(SelectedTab);
-			if(SelectedTab5&&SelectedTab == "Tab1"){
+			if(SelectedTab5&&UIManager.instance.FocusGameObject.name == "Tab1"){
 				GoGame();
 			}
+			SelectedTab = UIManager.instance.FocusGameObject.name;
+			SetTab(SelectedTab);
 			SelectedTab5 = false;
 		}
 		
@@ -826,6 +826,9 @@ public class ClickOnMe : MonoBehaviour{
 		
 		for (int i=0;i<Powerups.Count;i++)
 		{
+			if(n==Powerups.Count){
+				break;
+			}
 			GameObject container = new GameObject("BtnContainer");
 			container.AddComponent("UIListItemContainer");
 			
@@ -989,6 +992,9 @@ public class ClickOnMe : MonoBehaviour{
 		
 		for (int i=0;i<accessoryData.Count;i++)
 		{
+			if(n==accessoryData.Count){
+				break;
+			}
 			GameObject container = new GameObject("BtnContainer");
 			container.AddComponent("UIListItemContainer");
 			

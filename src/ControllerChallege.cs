@@ -153,10 +153,12 @@ public class ControllerChallege : MonoBehaviour
 			{
 				hotBtn.controlIsEnabled = true;
 				hotBtn.collider.enabled = true;
+				hotBtn.RemoveInputDelegate(this.RequestFloor);
 				hotBtn.AddInputDelegate(this.RequestFloor);	
 				hotBtn.GetComponent<UIButton>().SetControlState(UIButton.CONTROL_STATE.ACTIVE);
 				
 				gates[i].SetControlState(UIButton.CONTROL_STATE.ACTIVE);
+				gates[i].RemoveInputDelegate(this.RequestUnLockFloor);
 				
 				FloorID = i+1;
 				selectBtn = hotBtn;
@@ -166,6 +168,7 @@ public class ControllerChallege : MonoBehaviour
 				hotBtn.collider.enabled = false;
 				hotBtn.GetComponent<UIButton>().SetControlState(UIButton.CONTROL_STATE.DISABLED);
 				gates[i].controlIsEnabled = true;
+				gates[i].RemoveInputDelegate(this.RequestUnLockFloor);
 				gates[i].AddInputDelegate(this.RequestUnLockFloor);		
 			}
 		}

@@ -102,12 +102,13 @@ public class ControllerDayList : MonoBehaviour {
 			return true;
 		}
 		
-		// A gap of more than one day resets the streak to 1, but returns false, so no calendar
-		// shows until the next day.
+		// A gap of more than one day resets the streak to 1, and the calendar shows day 1.
 		if(DateTime.Parse(today).ToShortDateString() != PlayerPrefs.GetString("loginday"))
 		{
 			PlayerPrefs.SetInt("daycount",1);				
-	
+			this.today = 1;
+			PlayerPrefs.SetString("loginday",today);
+			return true;
 		}
 		
 		PlayerPrefs.SetString("loginday",today);

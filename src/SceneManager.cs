@@ -628,6 +628,7 @@ public class SceneManager : MonoBehaviour
 				_energyEffect = Instantiate (energyEffect, FirstPlayer.transform.position, Quaternion.identity) as GameObject;
 				_energyEffect.transform.parent = FirstPlayer.transform;
 				Destroy (_energyEffect, 3.5f);
+				bulanTimes = canEnergyInjection ? bulanTimes - 10 : 0;
 				canEnergyInjection = true;
 			}
         }
@@ -670,6 +671,7 @@ public class SceneManager : MonoBehaviour
 				_bloodEffect = Instantiate (bloodEffect, FirstPlayer.transform.position, Quaternion.identity) as GameObject;
 				_bloodEffect.transform.parent = FirstPlayer.transform;
 				Destroy (_bloodEffect, 3.5f);
+				buxueTimes = canBloodInjection ? buxueTimes - 6 : 0;
 				canBloodInjection = true;
 			}
         }

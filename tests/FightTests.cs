@@ -164,9 +164,17 @@ public class FightTests : GameTest
 		Assert.Equal(1000f, Player.HitPoint);
 		Assert.Equal("2", Text("bloodNum"));
 		Assert.Equal(2, ShopData.Instance.GetHealthBarNum());
+		Player.HitPoint = 340f;
+		Do("frames 1", "send SceneManager ClickBloodBar", "frames 30", "send SceneManager ClickBloodBar", "frames 300");
+		Assert.Equal(1000f, Player.HitPoint);
 		Player.EnergyPoint = 0f;
 		Do("frames 1", "send SceneManager ClickEnergyBar", "frames 250");
 		Assert.True(Player.EnergyPoint >= 100f);
+		Player.EnergyPoint = 0f;
+		Do("frames 1", "send SceneManager ClickEnergyBar", "frames 30", "send SceneManager ClickEnergyBar", "frames 250");
+		Player.EnergyPoint = 0f;
+		Do("frames 100");
+		Assert.True(Player.EnergyPoint >= 40f);
 		Do("send SceneManager ClickAttackBar");
 		Assert.True(Player._hasAttackBuff);
 		EnemyController e = Enemies[0];

@@ -45,6 +45,8 @@ public class LevelChoiceTests : GameTest
 		Assert.Equal(2, PlayerPrefs.GetInt("Scene"));
 		Assert.True(Get<UIButton>("Floor1").controlIsEnabled);
 		Assert.Equal("WEAPON_5", ShopData.Instance.GetRecommWeapon(8).Name);
+		Do("tap Img1", "tap Gate2");
+		Assert.False(Active("LevelTip"));
 	}
 
 	[Fact]

@@ -61,7 +61,9 @@ public class ShopTests : GameTest
 
 		Do("tap BtnCrystal");
 		Assert.Equal("Skills cost 20% less energy", Row("ListCrystal", "6").ItemDes.Text);
+		Assert.Equal(4, Go("ListCrystal").transform.childCount);
 		Do("tap BtnPowerUps");
+		Assert.Equal(4, Go("ListPowerUps").transform.childCount);
 		Assert.Equal("Own:3", Row("ListPowerUps", "1").LblCount.Text);
 		Assert.True(Row("ListPowerUps", "11").eq.activeSelf);
 		Assert.True(Row("ListPowerUps", "13").ImgLock.activeSelf);
@@ -204,6 +206,13 @@ public class ShopTests : GameTest
 		Do("load Shop", "send ClickEvent HideToday");
 		Assert.Equal(9, PlayerPrefs.GetInt("daycount"));
 		Assert.Equal(80, Stone);
+
+		PlayerPrefs.SetString("loginday", DateTime.Today.AddDays(-3).ToShortDateString());
+		Do("load Shop");
+		Assert.True(Active("DayGive"));
+		Assert.Equal(1, Get<ControllerDayList>("DayList").today);
+		Do("send ClickEvent HideToday");
+		Assert.Equal(3000, Coin);
 	}
 
 	[Fact]

@@ -42,6 +42,7 @@ public class UIButton : MonoBehaviour, IUIObject
 	List<EZInputDelegate> inputDelegates = new List<EZInputDelegate>();
 
 	public void AddInputDelegate(EZInputDelegate del) { inputDelegates.Add(del); }
+	public void RemoveInputDelegate(EZInputDelegate del) { inputDelegates.Remove(del); }
 	public void SetControlState(CONTROL_STATE state) { controlState = state; }
 
 	/// <summary>An input event on this control: its delegates get it, and a tap invokes its method.</summary>

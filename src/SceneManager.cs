@@ -96,7 +96,7 @@ public class SceneManager : MonoBehaviour
 		GameGlobal.REVIVE_NUM = 0;
         GameGlobal.isPlayerDied = false;
 		MAP = Resources.Load (mapinfo.Name) as GameObject;
-		mmaappee = Instantiate (MAP, mapinfo.MapPos, MAP.transform.rotation) as GameObject;
+		mapInScene = Instantiate (MAP, mapinfo.MapPos, MAP.transform.rotation) as GameObject;
         IsMoneyTip = false;
 		GameGlobal.currentSceneName = "HunterSpace";
  		GameGlobal.isVictory = false;
@@ -225,7 +225,7 @@ public class SceneManager : MonoBehaviour
 		LoadIconInScene ();
 		switch (nowType) {
 		case 1:
-			GameObject prefabplayer1 = Instantiate (Resources.Load ("Player_Sword"), mapinfo.PlayerSpawnPos, Quaternion.identity) as GameObject;
+			Instantiate (Resources.Load ("Player_Sword"), mapinfo.PlayerSpawnPos, Quaternion.identity);
 			FirstPlayer = PlayerLogicManager.Instance ();
 			FirstPlayer.HANDSWORD = true;
 			FirstPlayer.hasRecoveryHealthcrystal = PlayerHasRecoveryHealthCrystal;
@@ -247,7 +247,7 @@ public class SceneManager : MonoBehaviour
 			}
 			break;
 		case 3:
-			GameObject prefabplayer2 = Instantiate (Resources.Load ("Player_Double"), mapinfo.PlayerSpawnPos, Quaternion.identity) as GameObject;
+			Instantiate (Resources.Load ("Player_Double"), mapinfo.PlayerSpawnPos, Quaternion.identity);
 			FirstPlayer = PlayerLogicManager.Instance ();
 			FirstPlayer.HANDDOUBLE = true;
 			FirstPlayer.hasRecoveryHealthcrystal = PlayerHasRecoveryHealthCrystal;
@@ -269,7 +269,7 @@ public class SceneManager : MonoBehaviour
 			}
 			break;
 		case 2:
-			GameObject prefabplayer3 = Instantiate (Resources.Load ("Player_Long"), mapinfo.PlayerSpawnPos, Quaternion.identity) as GameObject;
+			Instantiate (Resources.Load ("Player_Long"), mapinfo.PlayerSpawnPos, Quaternion.identity);
 			FirstPlayer = PlayerLogicManager.Instance ();
 			FirstPlayer.HANDLONG = true;
 			FirstPlayer.hasRecoveryHealthcrystal = PlayerHasRecoveryHealthCrystal;
@@ -308,7 +308,7 @@ public class SceneManager : MonoBehaviour
            int SceneID = PlayerPrefs.GetInt ("Scene");
 			int GateID = PlayerPrefs.GetInt ("Gate");       //*挑战的几关  *//
 
-			if (mmaappee != null) 
+			if (mapInScene != null) 
 			{
 				switch (SceneID) {
 				case 1:
@@ -332,12 +332,11 @@ public class SceneManager : MonoBehaviour
 							// The door child is looked up by its exact name in the instantiated
 							// map. If the map has no child of that name, .gameObject throws, so
 							// door names here must match the map prefab.
-							GameObject door25 = mmaappee.transform.FindChild ("S1G3W56").gameObject;
+							GameObject door = mapInScene.transform.FindChild ("S1G3W56").gameObject;
 							// The camera is pointed at the door as it opens. The longer 4 second
 							// wait leaves time for that shot before the next wave comes in.
-							cameraFollow.targetTransform = door25.transform;
-							DoorInScene doorInScene25 = door25.GetComponent<DoorInScene> ();
-							door25.GetComponent<DoorInScene> ().state = EnemyStatic.DoorState.OPEN;
+							cameraFollow.targetTransform = door.transform;
+							door.GetComponent<DoorInScene> ().state = EnemyStatic.DoorState.OPEN;
 							waitTime = 4f;
 						}
 						break;
@@ -347,10 +346,9 @@ public class SceneManager : MonoBehaviour
 						} else if (_nowWave == 6 || _nowWave == 7) {
 							waitTime = 2f;
 						} else if (_nowWave == 3) {
-							GameObject door25 = mmaappee.transform.FindChild ("S1G4W34").gameObject;
-							cameraFollow.targetTransform = door25.transform;
-							DoorInScene doorInScene25 = door25.GetComponent<DoorInScene> ();
-							door25.GetComponent<DoorInScene> ().state = EnemyStatic.DoorState.OPEN;
+							GameObject door = mapInScene.transform.FindChild ("S1G4W34").gameObject;
+							cameraFollow.targetTransform = door.transform;
+							door.GetComponent<DoorInScene> ().state = EnemyStatic.DoorState.OPEN;
 							waitTime = 4f;
 						}
 						break;
@@ -358,17 +356,15 @@ public class SceneManager : MonoBehaviour
 						if (_nowWave == 1 || _nowWave == 4 || _nowWave == 6 || _nowWave == 7) {
 							waitTime = 1f;
 							if (_nowWave == 6) {
-								GameObject door25 = mmaappee.transform.FindChild ("S1G5W67").gameObject;
-								cameraFollow.targetTransform = door25.transform;
-								DoorInScene doorInScene25 = door25.GetComponent<DoorInScene> ();
-								door25.GetComponent<DoorInScene> ().state = EnemyStatic.DoorState.OPEN;
+								GameObject door = mapInScene.transform.FindChild ("S1G5W67").gameObject;
+								cameraFollow.targetTransform = door.transform;
+								door.GetComponent<DoorInScene> ().state = EnemyStatic.DoorState.OPEN;
 								waitTime = 2f;
 							}
 						} else if (_nowWave == 2) {
-							GameObject door25 = mmaappee.transform.FindChild ("S1G5W23").gameObject;
-							cameraFollow.targetTransform = door25.transform;
-							DoorInScene doorInScene25 = door25.GetComponent<DoorInScene> ();
-							door25.GetComponent<DoorInScene> ().state = EnemyStatic.DoorState.OPEN;
+							GameObject door = mapInScene.transform.FindChild ("S1G5W23").gameObject;
+							cameraFollow.targetTransform = door.transform;
+							door.GetComponent<DoorInScene> ().state = EnemyStatic.DoorState.OPEN;
 							waitTime = 4f;
 						}
 						break;
@@ -378,10 +374,9 @@ public class SceneManager : MonoBehaviour
 						} else if (_nowWave == 8) {
 							waitTime = 2f;
 						} else if (_nowWave == 2) {
-							GameObject door25 = mmaappee.transform.FindChild ("S1G6W23").gameObject;
-							cameraFollow.targetTransform = door25.transform;
-							DoorInScene doorInScene25 = door25.GetComponent<DoorInScene> ();
-							door25.GetComponent<DoorInScene> ().state = EnemyStatic.DoorState.OPEN;
+							GameObject door = mapInScene.transform.FindChild ("S1G6W23").gameObject;
+							cameraFollow.targetTransform = door.transform;
+							door.GetComponent<DoorInScene> ().state = EnemyStatic.DoorState.OPEN;
 							waitTime = 4f;
 						}
 						break;
@@ -389,16 +384,14 @@ public class SceneManager : MonoBehaviour
 						if (_nowWave == 1 || _nowWave == 3 || _nowWave == 5 || _nowWave == 6) {
 							waitTime = 1f;
 						} else if (_nowWave == 2) {
-							GameObject door25 = mmaappee.transform.FindChild ("S1G7W23").gameObject;
-							cameraFollow.targetTransform = door25.transform;
-							DoorInScene doorInScene25 = door25.GetComponent<DoorInScene> ();
-							door25.GetComponent<DoorInScene> ().state = EnemyStatic.DoorState.OPEN;
+							GameObject door = mapInScene.transform.FindChild ("S1G7W23").gameObject;
+							cameraFollow.targetTransform = door.transform;
+							door.GetComponent<DoorInScene> ().state = EnemyStatic.DoorState.OPEN;
 							waitTime = 4f;
 						} else if (_nowWave == 7) {
-							GameObject door25 = mmaappee.transform.FindChild ("S1G7W78").gameObject;
-							cameraFollow.targetTransform = door25.transform;
-							DoorInScene doorInScene25 = door25.GetComponent<DoorInScene> ();
-							door25.GetComponent<DoorInScene> ().state = EnemyStatic.DoorState.OPEN;
+							GameObject door = mapInScene.transform.FindChild ("S1G7W78").gameObject;
+							cameraFollow.targetTransform = door.transform;
+							door.GetComponent<DoorInScene> ().state = EnemyStatic.DoorState.OPEN;
 							waitTime = 4f;
 						}
 						break;
@@ -406,22 +399,19 @@ public class SceneManager : MonoBehaviour
 						if (_nowWave == 1 || _nowWave == 5 || _nowWave == 8) {
 							waitTime = 1f;
 						} else if (_nowWave == 2) {
-							GameObject door25 = mmaappee.transform.FindChild ("S1G8W23").gameObject;
-							cameraFollow.targetTransform = door25.transform;
-							DoorInScene doorInScene25 = door25.GetComponent<DoorInScene> ();
-							door25.GetComponent<DoorInScene> ().state = EnemyStatic.DoorState.OPEN;
+							GameObject door = mapInScene.transform.FindChild ("S1G8W23").gameObject;
+							cameraFollow.targetTransform = door.transform;
+							door.GetComponent<DoorInScene> ().state = EnemyStatic.DoorState.OPEN;
 							waitTime = 4f;
 						} else if (_nowWave == 6) {
-							GameObject door25 = mmaappee.transform.FindChild ("S1G8W67").gameObject;
-							cameraFollow.targetTransform = door25.transform;
-							DoorInScene doorInScene25 = door25.GetComponent<DoorInScene> ();
-							door25.GetComponent<DoorInScene> ().state = EnemyStatic.DoorState.OPEN;
+							GameObject door = mapInScene.transform.FindChild ("S1G8W67").gameObject;
+							cameraFollow.targetTransform = door.transform;
+							door.GetComponent<DoorInScene> ().state = EnemyStatic.DoorState.OPEN;
 							waitTime = 4f;
 						} else if (_nowWave == 7) {
-							GameObject door25 = mmaappee.transform.FindChild ("S1G8W78").gameObject;
-							cameraFollow.targetTransform = door25.transform;
-							DoorInScene doorInScene25 = door25.GetComponent<DoorInScene> ();
-							door25.GetComponent<DoorInScene> ().state = EnemyStatic.DoorState.OPEN;
+							GameObject door = mapInScene.transform.FindChild ("S1G8W78").gameObject;
+							cameraFollow.targetTransform = door.transform;
+							door.GetComponent<DoorInScene> ().state = EnemyStatic.DoorState.OPEN;
 							waitTime = 4f;
 						}
 						break;
@@ -431,10 +421,9 @@ public class SceneManager : MonoBehaviour
 						} else if (_nowWave == 2) {
 							waitTime = 2f;
 						} else if (_nowWave == 6) {
-							GameObject door25 = mmaappee.transform.FindChild ("S1G9W67").gameObject;
-							cameraFollow.targetTransform = door25.transform;
-							DoorInScene doorInScene25 = door25.GetComponent<DoorInScene> ();
-							door25.GetComponent<DoorInScene> ().state = EnemyStatic.DoorState.OPEN;
+							GameObject door = mapInScene.transform.FindChild ("S1G9W67").gameObject;
+							cameraFollow.targetTransform = door.transform;
+							door.GetComponent<DoorInScene> ().state = EnemyStatic.DoorState.OPEN;
 							waitTime = 4f;
 						}
 						break;
@@ -442,10 +431,9 @@ public class SceneManager : MonoBehaviour
 						if (_nowWave == 1 || _nowWave == 3 || _nowWave == 8) {
 							waitTime = 1f;
 						} else if (_nowWave == 4) {
-							GameObject door25 = mmaappee.transform.FindChild ("S1G10W45").gameObject;
-							cameraFollow.targetTransform = door25.transform;
-							DoorInScene doorInScene25 = door25.GetComponent<DoorInScene> ();
-							door25.GetComponent<DoorInScene> ().state = EnemyStatic.DoorState.OPEN;
+							GameObject door = mapInScene.transform.FindChild ("S1G10W45").gameObject;
+							cameraFollow.targetTransform = door.transform;
+							door.GetComponent<DoorInScene> ().state = EnemyStatic.DoorState.OPEN;
 							waitTime = 4f;
 						}
 						break;
@@ -466,10 +454,9 @@ public class SceneManager : MonoBehaviour
 						if (_nowWave == 1 || _nowWave == 2 || _nowWave == 4) {
 							waitTime = 1f;
 						} else if (_nowWave == 3) {
-							GameObject door25 = mmaappee.transform.FindChild ("S2G2W34").gameObject;
-							cameraFollow.targetTransform = door25.transform;
-							DoorInScene doorInScene25 = door25.GetComponent<DoorInScene> ();
-							door25.GetComponent<DoorInScene> ().state = EnemyStatic.DoorState.OPEN;
+							GameObject door = mapInScene.transform.FindChild ("S2G2W34").gameObject;
+							cameraFollow.targetTransform = door.transform;
+							door.GetComponent<DoorInScene> ().state = EnemyStatic.DoorState.OPEN;
 							waitTime = 4f;
 						}
 						break;
@@ -477,10 +464,9 @@ public class SceneManager : MonoBehaviour
 						if (_nowWave == 2 || _nowWave == 3 || _nowWave == 5) {
 							waitTime = 1f;
 							if (_nowWave == 3) {
-								GameObject door25 = mmaappee.transform.FindChild ("S2G3W34").gameObject;
-								cameraFollow.targetTransform = door25.transform;
-								DoorInScene doorInScene25 = door25.GetComponent<DoorInScene> ();
-								door25.GetComponent<DoorInScene> ().state = EnemyStatic.DoorState.OPEN;
+								GameObject door = mapInScene.transform.FindChild ("S2G3W34").gameObject;
+								cameraFollow.targetTransform = door.transform;
+								door.GetComponent<DoorInScene> ().state = EnemyStatic.DoorState.OPEN;
 								waitTime = 2f;
 							}
 						}
@@ -489,17 +475,15 @@ public class SceneManager : MonoBehaviour
 						if (_nowWave == 2 || _nowWave == 5) {
 							waitTime = 1f;
 							if (_nowWave == 5) {
-								GameObject door25 = mmaappee.transform.FindChild ("S2G4W56").gameObject;
-								cameraFollow.targetTransform = door25.transform;
-								DoorInScene doorInScene25 = door25.GetComponent<DoorInScene> ();
-								door25.GetComponent<DoorInScene> ().state = EnemyStatic.DoorState.OPEN;
+								GameObject door = mapInScene.transform.FindChild ("S2G4W56").gameObject;
+								cameraFollow.targetTransform = door.transform;
+								door.GetComponent<DoorInScene> ().state = EnemyStatic.DoorState.OPEN;
 								waitTime = 2f;
 							}
 						} else if (_nowWave == 3) {
-							GameObject door25 = mmaappee.transform.FindChild ("S2G4W34").gameObject;
-							cameraFollow.targetTransform = door25.transform;
-							DoorInScene doorInScene25 = door25.GetComponent<DoorInScene> ();
-							door25.GetComponent<DoorInScene> ().state = EnemyStatic.DoorState.OPEN;
+							GameObject door = mapInScene.transform.FindChild ("S2G4W34").gameObject;
+							cameraFollow.targetTransform = door.transform;
+							door.GetComponent<DoorInScene> ().state = EnemyStatic.DoorState.OPEN;
 							waitTime = 4f;
 						}
 						break;
@@ -507,17 +491,15 @@ public class SceneManager : MonoBehaviour
 						if (_nowWave == 2 || _nowWave == 4 || _nowWave == 7) {
 							waitTime = 1f;
 							if (_nowWave == 4) {
-								GameObject door25 = mmaappee.transform.FindChild ("S2G5W45").gameObject;
-								cameraFollow.targetTransform = door25.transform;
-								DoorInScene doorInScene25 = door25.GetComponent<DoorInScene> ();
-								door25.GetComponent<DoorInScene> ().state = EnemyStatic.DoorState.OPEN;
+								GameObject door = mapInScene.transform.FindChild ("S2G5W45").gameObject;
+								cameraFollow.targetTransform = door.transform;
+								door.GetComponent<DoorInScene> ().state = EnemyStatic.DoorState.OPEN;
 								waitTime = 2f;
 							}
 						} else if (_nowWave == 3) {
-							GameObject door25 = mmaappee.transform.FindChild ("S2G5W34").gameObject;
-							cameraFollow.targetTransform = door25.transform;
-							DoorInScene doorInScene25 = door25.GetComponent<DoorInScene> ();
-							door25.GetComponent<DoorInScene> ().state = EnemyStatic.DoorState.OPEN;
+							GameObject door = mapInScene.transform.FindChild ("S2G5W34").gameObject;
+							cameraFollow.targetTransform = door.transform;
+							door.GetComponent<DoorInScene> ().state = EnemyStatic.DoorState.OPEN;
 							waitTime = 4f;
 						}
 						break;
@@ -525,17 +507,15 @@ public class SceneManager : MonoBehaviour
 						if (_nowWave == 1 || _nowWave == 3 || _nowWave == 5) {
 							waitTime = 1f;
 							if (_nowWave == 1) {
-								GameObject door25 = mmaappee.transform.FindChild ("S2G6W12").gameObject;
-								cameraFollow.targetTransform = door25.transform;
-								DoorInScene doorInScene25 = door25.GetComponent<DoorInScene> ();
-								door25.GetComponent<DoorInScene> ().state = EnemyStatic.DoorState.OPEN;
+								GameObject door = mapInScene.transform.FindChild ("S2G6W12").gameObject;
+								cameraFollow.targetTransform = door.transform;
+								door.GetComponent<DoorInScene> ().state = EnemyStatic.DoorState.OPEN;
 								waitTime = 2f;
 							}
 						} else if (_nowWave == 2) {
-							GameObject door25 = mmaappee.transform.FindChild ("S2G6W23").gameObject;
-							cameraFollow.targetTransform = door25.transform;
-							DoorInScene doorInScene25 = door25.GetComponent<DoorInScene> ();
-							door25.GetComponent<DoorInScene> ().state = EnemyStatic.DoorState.OPEN;
+							GameObject door = mapInScene.transform.FindChild ("S2G6W23").gameObject;
+							cameraFollow.targetTransform = door.transform;
+							door.GetComponent<DoorInScene> ().state = EnemyStatic.DoorState.OPEN;
 							waitTime = 4f;
 						}
 						break;
@@ -545,10 +525,9 @@ public class SceneManager : MonoBehaviour
 						} else if (_nowWave == 1 || _nowWave == 5) {
 							waitTime = 2f;
 						} else if (_nowWave == 4) {
-							GameObject door25 = mmaappee.transform.FindChild ("S2G7W45").gameObject;
-							cameraFollow.targetTransform = door25.transform;
-							DoorInScene doorInScene25 = door25.GetComponent<DoorInScene> ();
-							door25.GetComponent<DoorInScene> ().state = EnemyStatic.DoorState.OPEN;
+							GameObject door = mapInScene.transform.FindChild ("S2G7W45").gameObject;
+							cameraFollow.targetTransform = door.transform;
+							door.GetComponent<DoorInScene> ().state = EnemyStatic.DoorState.OPEN;
 							waitTime = 4f;
 						}
 						break;
@@ -561,10 +540,9 @@ public class SceneManager : MonoBehaviour
 						if (_nowWave == 2 || _nowWave == 3) {
 							waitTime = 1f;
 							if (_nowWave == 3) {
-								GameObject door25 = mmaappee.transform.FindChild ("S2G9W34").gameObject;
-								cameraFollow.targetTransform = door25.transform;
-								DoorInScene doorInScene25 = door25.GetComponent<DoorInScene> ();
-								door25.GetComponent<DoorInScene> ().state = EnemyStatic.DoorState.OPEN;
+								GameObject door = mapInScene.transform.FindChild ("S2G9W34").gameObject;
+								cameraFollow.targetTransform = door.transform;
+								door.GetComponent<DoorInScene> ().state = EnemyStatic.DoorState.OPEN;
 								waitTime = 2f;
 							}
 						} else if (_nowWave == 5) {
@@ -911,7 +889,7 @@ public class SceneManager : MonoBehaviour
 		sceneCamera.fieldOfView = 15;
 		PlayerPrefs.SetInt ("fieldOfView", 15);
 		// 4:3 and 3:2 screens get a narrower cameraCub scale than other aspect ratios.
-		if ((UIUtils.ScreenRatio)UIUtils.GetScreenRatioIndex() == UIUtils.ScreenRatio.FOUR_THREE || (UIUtils.ScreenRatio)UIUtils.GetScreenRatioIndex() == UIUtils.ScreenRatio.THREE_TWO) {
+		if (UIUtils.GetScreenRatioIndex() == UIUtils.ScreenRatio.FOUR_THREE || UIUtils.GetScreenRatioIndex() == UIUtils.ScreenRatio.THREE_TWO) {
 			cameraCub.localScale = new Vector3 (3.6f, 2.8f, 5);
 		} else {
 			cameraCub.localScale = new Vector3 (4.9f, 2.74f, 5);
@@ -922,7 +900,7 @@ public class SceneManager : MonoBehaviour
 	{
 		sceneCamera.fieldOfView = 25;
 		PlayerPrefs.SetInt ("fieldOfView", 25);
-		if ((UIUtils.ScreenRatio)UIUtils.GetScreenRatioIndex() == UIUtils.ScreenRatio.FOUR_THREE || (UIUtils.ScreenRatio)UIUtils.GetScreenRatioIndex() == UIUtils.ScreenRatio.THREE_TWO) {
+		if (UIUtils.GetScreenRatioIndex() == UIUtils.ScreenRatio.FOUR_THREE || UIUtils.GetScreenRatioIndex() == UIUtils.ScreenRatio.THREE_TWO) {
 			cameraCub.localScale = new Vector3 (7, 5, 5);
 		} else {
 			cameraCub.localScale = new Vector3 (8.2f, 5, 5);
@@ -1022,12 +1000,12 @@ public class SceneManager : MonoBehaviour
 	/// </summary>
 	public void SpawnEnemy()
 	{
-		float nowWint = 0;
+		float spawnDelay = 0;
 		foreach(Monster m in monsters[_nowWave])
 		{
-				nowWint = nowWint + 0.2f;
+				spawnDelay = spawnDelay + 0.2f;
 				_curentEnemyCount++;
-				StartCoroutine (WaitTimeSpawnEnemy (m, nowWint));
+				StartCoroutine (WaitTimeSpawnEnemy (m, spawnDelay));
 		}
 		// On scene 1, gate 1, wave index 4 also triggers ControlManager's first-boss handling
 		// after 4 seconds.
@@ -1151,24 +1129,24 @@ public class SceneManager : MonoBehaviour
 			}
 		}
 		// The health potion heals 100 HP six times, once every 0.5 s, for 600 HP in all. The first
-		// tick fires on the frame after use, because timeOK1 starts at 0.
+		// tick fires on the frame after use, because bloodTickTimer starts at 0.
 		if (canBloodInjection) 
 		{
-			timeOK1 -= Time.deltaTime;
-			if (timeOK1 <= 0f) 
+			bloodTickTimer -= Time.deltaTime;
+			if (bloodTickTimer <= 0f) 
 			{
 				FirstPlayer.HitPoint = FirstPlayer.HitPoint + 100f;
 				buxueTimes = buxueTimes + 1;
 				if (buxueTimes == 6)
 				{
 					canBloodInjection = false;
-					timeOK1 = 0f;
+					bloodTickTimer = 0f;
 					buxueTimes = 0;
 					Destroy (_bloodEffect);
 				} 
 				else 
 				{
-					timeOK1 = 0.5f;
+					bloodTickTimer = 0.5f;
 				}
 			}
 		}
@@ -1177,21 +1155,21 @@ public class SceneManager : MonoBehaviour
 		// Unlike the passive regen below, this total is not clamped here.
 		if (canEnergyInjection) 
 		{
-			timeOK2 -= Time.deltaTime;
-			if (timeOK2 <= 0f) 
+			energyTickTimer -= Time.deltaTime;
+			if (energyTickTimer <= 0f) 
 			{
 				FirstPlayer.EnergyPoint = FirstPlayer.EnergyPoint + FirstPlayer.EnergyPointMax * 0.1f;
 				bulanTimes = bulanTimes + 1;
 				if (bulanTimes == 10)
 				{
 					canEnergyInjection = false;
-					timeOK2 = 0f;
+					energyTickTimer = 0f;
 					bulanTimes = 0;
 					Destroy (_energyEffect);
 				} 
 				else 
 				{
-					timeOK2 = 0.5f;
+					energyTickTimer = 0.5f;
 				}
 			}
 		}
@@ -1238,9 +1216,9 @@ public class SceneManager : MonoBehaviour
 	}
 
 	private bool canBloodInjection = false;
-    private float timeOK1 =0f;
+    private float bloodTickTimer =0f;
     private int buxueTimes = 0;
-    private float timeOK2 =0f;
+    private float energyTickTimer =0f;
     private int bulanTimes = 0;
   
   private FollowTransform cameraFollow;
@@ -1252,6 +1230,6 @@ public class SceneManager : MonoBehaviour
 
     private GameObject MAP;
 	private MapInfo mapinfo;
-    private GameObject mmaappee;
+    private GameObject mapInScene;
 	private string currentPurchaseMedic;
 }

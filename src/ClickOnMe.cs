@@ -307,7 +307,7 @@ public class ClickOnMe : MonoBehaviour{
 		
 		GoPanel("Tab2");
 		
-		PlayerPrefs.SetInt("SelectedTab",0);
+		PlayerPrefs.SetInt("SelectedTab",(int)ShopItem.Weapons);
 		SetItemList(ShopItem.Weapons);
 	}
 	public void GoSkill(){
@@ -471,7 +471,7 @@ public class ClickOnMe : MonoBehaviour{
 	public void Weapons(){
 		
 		
-		PlayerPrefs.SetInt("SelectedTab",0);
+		PlayerPrefs.SetInt("SelectedTab",(int)ShopItem.Weapons);
 		SetItemList(ShopItem.Weapons);
 	}
 	public void Guns(){
@@ -481,13 +481,13 @@ public class ClickOnMe : MonoBehaviour{
 		}
 		
 		
-		PlayerPrefs.SetInt("SelectedTab",1);
+		PlayerPrefs.SetInt("SelectedTab",(int)ShopItem.Guns);
 		SetItemList(ShopItem.Guns);
 	}
 	
 	public void PowerUps(){
 		HideFirst();
-		PlayerPrefs.SetInt("SelectedTab",3);
+		PlayerPrefs.SetInt("SelectedTab",(int)ShopItem.PowerUps);
 		SetItemList(ShopItem.PowerUps);
 	}
 	
@@ -497,13 +497,13 @@ public class ClickOnMe : MonoBehaviour{
 			FirstAccessory.gameObject.SetActive(true);
 		}
 		
-		PlayerPrefs.SetInt("SelectedTab",2);
+		PlayerPrefs.SetInt("SelectedTab",(int)ShopItem.Accessory);
 		SetItemList(ShopItem.Accessory);
 	}
 	
 	public void Bank(){
 		HideFirst();
-		PlayerPrefs.SetInt("SelectedTab",4);
+		PlayerPrefs.SetInt("SelectedTab",(int)ShopItem.Bank);
 		SetItemList(ShopItem.Bank);
 	}
 	/// <summary>
@@ -515,7 +515,7 @@ public class ClickOnMe : MonoBehaviour{
 			if(ShopInit.Instance.ConsumeStone(ShopData.Instance.GetPowerBarPrice())){
 				ShopData.Instance.AddOncePowerBar(1);
 				LblPowerBar.Text = ShopData.Instance.GetPowerBarNum().ToString();
-				LoadedCart[3] = 0;
+				LoadedCart[(int)ShopItem.PowerUps] = 0;
 		}
 	}
 	private void BuyEnergyBar(){
@@ -523,7 +523,7 @@ public class ClickOnMe : MonoBehaviour{
 		if(ShopInit.Instance.ConsumeStone(ShopData.Instance.GetEnergyBarPrice())){
 			ShopData.Instance.AddOnceEnergyBar(1);
 			LblEnergyBar.Text = ShopData.Instance.GetEnergyBarNum().ToString();
-		LoadedCart[3] = 0;
+		LoadedCart[(int)ShopItem.PowerUps] = 0;
 		}
 	}
 	/// <summary>
@@ -534,7 +534,7 @@ public class ClickOnMe : MonoBehaviour{
 		if(ShopInit.Instance.ConsumeCoin(ShopData.Instance.GetHealthBarPrice())){
 			ShopData.Instance.AddOnceHealthBar(1);
 			LblHealthBar.Text = ShopData.Instance.GetHealthBarNum().ToString();
-		LoadedCart[3] = 0;
+		LoadedCart[(int)ShopItem.PowerUps] = 0;
 		}
 	}
 	
@@ -601,7 +601,6 @@ public class ClickOnMe : MonoBehaviour{
 		
 		ArrayList MyWeapon = new ArrayList();
 		ArrayList Equip = new ArrayList();
-		List<CrystalData> MyCrystalList = new List<CrystalData>();
 		switch(itemtype){
 		case ShopItem.Weapons:
 			ItemName = ShopData.Instance.WeaponNameList(out ItemDetail,out ConsumePrice,out StonePrice,out Damage,out CoinPrice,out id,out itemLevel);
@@ -638,12 +637,6 @@ public class ClickOnMe : MonoBehaviour{
 		float YPos = 107;
 		int n =0;
 		bool IsMy = false;
-		
-		//clear UIListItemContainer
-		int firstcount = 0;
-		int lastcount = 0;
-		
-		int consumePriceInt;
 	    // Each container holds two items, placed at Y 107 and then at -107, and n counts the items
 	    // across containers. For example, 5 items give containers of 2, 2 and 1. The outer loop
 	    // goes round ItemName.Length times, so after the last item it stops on the n check.
@@ -703,7 +696,7 @@ public class ClickOnMe : MonoBehaviour{
 				
 				if(itemtype == ShopItem.Weapons || itemtype == ShopItem.Guns){
 
-					buyItemEvent.LblMaxCount.Text = (itemtype == ShopItem.Weapons) ? "1" : "1";	
+					buyItemEvent.LblMaxCount.Text = "1";	
 					// itemLevel, id, CoinPrice and Damage have to be the same length as ItemName
 					// for weapons and guns. int.Parse throws if a level or price is not a whole
 					// number.
@@ -818,10 +811,8 @@ public class ClickOnMe : MonoBehaviour{
 		int n = 0;
 		//clear UIListItemContainer
 		
-		int accessory_count = ShopData.Instance.GetAccessorySlotCount();
 		int body = ShopInit.Instance.GetSkinOnBody();
 		List<SkinData> mySkinList = ShopData.Instance.GetMySkinList();
-		ArrayList Equip;
 		List<BoostData> mybooster = ShopData.Instance.GetMyBoostList();
 		
 		for (int i=0;i<Powerups.Count;i++)
@@ -1090,7 +1081,7 @@ public class ClickOnMe : MonoBehaviour{
 		
 		if(ptr.evt == POINTER_INFO.INPUT_EVENT.TAP)
 		{
-			string ProductCode = (string)((IEZDragDrop)ptr.targetObj).Data;
+			string ProductCode = (string)ptr.targetObj.Data;
 			ShopData.Instance.MoneyPurchase(ProductCode);
 		}
 	}

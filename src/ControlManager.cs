@@ -367,8 +367,8 @@ public class ControlManager : MonoBehaviour
 		skill3.SetActive(false);
 		gunSkill.SetActive(false);
 		
-		UIButton[] txts = skill2.transform.parent.GetComponentsInChildren<UIButton>();
-		foreach(UIButton go in txts)
+		UIButton[] buttons = skill2.transform.parent.GetComponentsInChildren<UIButton>();
+		foreach(UIButton go in buttons)
 		{
 			if(go.name.Contains("skillpad"))
 			go.gameObject.SetActive(false);
@@ -428,8 +428,8 @@ public class ControlManager : MonoBehaviour
 	{
 		// Passing true includes inactive buttons so hidden pads can be turned back on; "point"
 		// buttons are never switched on here.
-		UIButton[] txts = skill2.transform.parent.GetComponentsInChildren<UIButton>(true);
-		foreach(UIButton go in txts)
+		UIButton[] buttons = skill2.transform.parent.GetComponentsInChildren<UIButton>(true);
+		foreach(UIButton go in buttons)
 		{
 			if((go.name.Contains("skillpad31")  ||
 				go.name.Contains("skillpad51") ||
@@ -473,8 +473,8 @@ public class ControlManager : MonoBehaviour
 	
 	private void ShowAllSkillPoint()
 	{
-		UIButton[] txts = skill2.transform.parent.GetComponentsInChildren<UIButton>(true);
-		foreach(UIButton go in txts)
+		UIButton[] buttons = skill2.transform.parent.GetComponentsInChildren<UIButton>(true);
+		foreach(UIButton go in buttons)
 		{
 			// Buttons named with "point" or "CD" are left as they are, so cooldown overlays are
 			// not forced on.
@@ -487,8 +487,8 @@ public class ControlManager : MonoBehaviour
 	
 	private void ShowBigSkillPad()
 	{
-		UIButton[] txts = skill2.transform.parent.GetComponentsInChildren<UIButton>(true);
-		foreach(UIButton go in txts)
+		UIButton[] buttons = skill2.transform.parent.GetComponentsInChildren<UIButton>(true);
+		foreach(UIButton go in buttons)
 		{
 			if(go.name.Contains("skillpad31")  ||
 				go.name == "skillPad_gun" )

@@ -112,7 +112,7 @@ public class ControllerChallege : MonoBehaviour
 		{
 			ShopInit.Instance.SoundTap.Play();
 			ClickEvent.ShowFloor();
-			int id = (int)((IEZDragDrop)ptr.targetObj).Data;
+			int id = (int)ptr.targetObj.Data;
 			PlayerPrefs.SetInt("Scene",id);
 			FloorBind(false);
 		}
@@ -214,7 +214,7 @@ public class ControllerChallege : MonoBehaviour
 	{
 		if (ptr.evt == POINTER_INFO.INPUT_EVENT.TAP)
 		{
-            PlayerPrefs.SetInt("Gate", (int)((IEZDragDrop)ptr.targetObj).Data);
+            PlayerPrefs.SetInt("Gate", (int)ptr.targetObj.Data);
 			//go to recommend choose armor;
 			GameObject.FindGameObjectWithTag("RecommendMgr").GetComponent<RecommendManager>().ShowWeaponPanel(ShopData.Instance.GetMaxGate());
 		}

@@ -172,7 +172,7 @@ public class RecommendManager : MonoBehaviour {
 		}
 		ShopInit.Instance.BuyWeapon(recommWeapon.id);
 		ShopInit.Instance.SetWeaponInHand(recommWeapon.id, recommWeapon.indexName, int.Parse(recommWeapon.weaponType));
-		ClickOnMe.Instance.LoadedCart[0] = 0;
+		ClickOnMe.Instance.LoadedCart[(int)ShopItem.Weapons] = 0;
 		ClickOnMe.Instance.Weapons();
 	}
 	

@@ -58,12 +58,12 @@ public static class Host
 		case "prefs": return string.Join("\n", PlayerPrefs.All.Select(p => p.Key + " = " + p.Value));
 		case "quit": Application.Quit(); return "";
 		case "key": Input.PressKey((KeyCode)Enum.Parse(typeof(KeyCode), a[1])); Frames(1); return "";
-		case "mouse": Input.MouseDown(F(a[1]), F(a[2])); Frames(1); return "";
+		case "mouse": Input.MouseDown(ParseFloat(a[1]), ParseFloat(a[2])); Frames(1); return "";
 		case "mouseup": Input.MouseUp(); Frames(1); return "";
 		case "move":
 			Joystick stick = GameObject.FindObjectOfType<Joystick>();
 			if (stick == null) return "no joystick in this scene";
-			stick.Position = new Vector2(F(a[1]), F(a[2]));
+			stick.Position = new Vector2(ParseFloat(a[1]), ParseFloat(a[2]));
 			Frames(1);
 			return "";
 		}
@@ -87,7 +87,7 @@ public static class Host
 		return "";
 	}
 
-	static float F(string s) { return float.Parse(s, CultureInfo.InvariantCulture); }
+	static float ParseFloat(string s) { return float.Parse(s, CultureInfo.InvariantCulture); }
 
 	static string Show(GameObject go)
 	{

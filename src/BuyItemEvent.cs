@@ -4,7 +4,7 @@ using System.Linq;
 
 /// <summary>
 /// A row of the shop's lists. Its buy button acts on the row in the list the player is in
-/// (PlayerPrefs "SelectedTab": 0 weapons, 1 guns, 2 crystals, 3 power-ups).
+/// (PlayerPrefs "SelectedTab", a ShopItem value).
 /// </summary>
 public class BuyItemEvent : MonoBehaviour
 {
@@ -68,7 +68,7 @@ public class BuyItemEvent : MonoBehaviour
 
 	void ClickBUY()
 	{
-		int tab = PlayerPrefs.GetInt("SelectedTab");
+		ShopItem tab = (ShopItem)PlayerPrefs.GetInt("SelectedTab");
 		if(unlockLevel > ShopInit.Instance.MaxGate)
 		{
 			ClickOnMe.Instance.levelTip.SetActive(true);
@@ -77,12 +77,12 @@ public class BuyItemEvent : MonoBehaviour
 		ShopData data = ShopData.Instance;
 		switch(tab)
 		{
-		case 0:
-		case 1:
-			WeaponData w = (tab == 0 ? data.Catalog.Weapons : data.Catalog.Guns).First(x => x.ID == ID);
+		case ShopItem.Weapons:
+		case ShopItem.Guns:
+			WeaponData w = (tab == ShopItem.Weapons ? data.Catalog.Weapons : data.Catalog.Guns).First(x => x.ID == ID);
 			ArrayList owned;
 			ArrayList equipped;
-			if(tab == 0)
+			if(tab == ShopItem.Weapons)
 			{
 				data.GetMyWeaponList(out owned, out equipped);
 			}
@@ -96,7 +96,7 @@ public class BuyItemEvent : MonoBehaviour
 				{
 					return;
 				}
-				if(tab == 0)
+				if(tab == ShopItem.Weapons)
 				{
 					data.AddWeapon(w.ID);
 				}
@@ -105,7 +105,7 @@ public class BuyItemEvent : MonoBehaviour
 					data.AddGun(w.ID);
 				}
 			}
-			if(tab == 0)
+			if(tab == ShopItem.Weapons)
 			{
 				data.SetWeaponInHand(w.ID);
 			}
@@ -114,7 +114,7 @@ public class BuyItemEvent : MonoBehaviour
 				data.SetGunInHand(w.ID);
 			}
 			break;
-		case 2:
+		case ShopItem.Accessory:
 			if(!data.GetMyCrystalList().Any(c => c.CrystalID == ID))
 			{
 				AccessoryData a = data.AccessoryList().First(x => x.ID == ID);
@@ -126,7 +126,7 @@ public class BuyItemEvent : MonoBehaviour
 			}
 			data.EquipCrystal(ID);
 			break;
-		case 3:
+		case ShopItem.PowerUps:
 			PowerupData p = data.Catalog.Powerups.First(x => x.ID == ID);
 			if(p.PowerupType == 0)
 			{
@@ -162,7 +162,7 @@ public class BuyItemEvent : MonoBehaviour
 			}
 			break;
 		}
-		ShowAgain(tab);
+		ShowAgain((int)tab);
 	}
 
 	/// <summary>
